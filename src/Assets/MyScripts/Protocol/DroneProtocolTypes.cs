@@ -574,4 +574,54 @@ namespace Protocol
         public float x;
         public float y;
     }
+
+    public struct Motion
+    {
+        public short accX;
+        public short accY;
+        public short accZ;
+        public short gyroRoll;
+        public short gyroPitch;
+        public short gyroYaw;
+        public short angleRoll;
+        public short anglePitch;
+        public short angleYaw;
+    }
+
+    public struct Position
+    {
+        public float x;
+        public float y;
+        public float z;
+    }
+
+    public struct Range
+    {
+        public short left;
+        public short front;
+        public short right;
+        public short rear;
+        public short top;
+        public short bottom;
+    }
+
+    public struct State
+    {
+        public byte modeSystem;
+        public byte modeFlight;
+        public byte modeControlFlight;
+        public byte modeMovement;
+        public byte headless;
+        public byte controlSpeed;
+        public byte sensorOrientation;
+        public byte battery;
+    }
+
+    public struct Trim
+    {
+        public short roll;
+        public short pitch;
+        public short yaw;
+        public short throttle;
+    }
 }

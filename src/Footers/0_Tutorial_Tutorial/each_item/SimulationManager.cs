@@ -2252,7 +2252,7 @@ public class SimulationManager : MonoBehaviour {
 		else if (_main._eCurDroneType[0] == EDroneType.CODRONE) {
 			_lblDrone.text = "CoDrone";
 		}
-		else if (_main._eCurDroneType[0] == EDroneType.ROKIT) {
+		else if (_main._eCurDroneType[0] == EDroneType.DRONE_FIGHTER) {
 			_lblDrone.text = "Rokit Drone";
 		}
 

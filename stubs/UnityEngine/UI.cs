@@ -1,0 +1,15 @@
+// Stand-in for the Unity engine (host program, not rebuilt): the UnityEngine.UI widgets the scripts use keep their state; nothing draws.
+namespace UnityEngine.UI
+{
+	public class Image : Behaviour
+	{
+		public Color color = Color.white;
+		public Sprite sprite;
+		public Sprite overrideSprite;
+	}
+
+	public class Text : Behaviour
+	{
+		public string text = "";
+	}
+}
