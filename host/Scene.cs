@@ -155,12 +155,13 @@ public class Scene
 				if (!f.IsPublic && f.GetCustomAttributes(typeof(SerializeField), false).Length == 0)
 					continue;
 				string at = path + "." + f.Name;
+				// Unity's serializer never leaves a public list or array null.
+				if (f.GetValue(owner) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
+					f.SetValue(owner, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
 				if (f.FieldType.IsArray)
 				{
 					Array array = (Array)f.GetValue(owner);
 					Type element = f.FieldType.GetElementType();
-					if (array == null)
-						continue;
 					for (int i = 0; i < array.Length; i++)
 						if (array.GetValue(i) == null)
 							array.SetValue(Placeholder(element, owner, at + "[" + i + "]"), i);

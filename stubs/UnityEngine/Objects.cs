@@ -121,7 +121,16 @@ namespace UnityEngine
 				{
 					object value = field.GetValue(pair.Key);
 					object mapped;
-					if (value != null && map.TryGetValue(value, out mapped))
+					if (value is IList && (value is Array || value.GetType().IsGenericType))
+					{
+						// Arrays and lists are copied with the object, their entries pointed into the copy as fields are.
+						IList copy = value is Array ? (IList)((Array)value).Clone() : (IList)Activator.CreateInstance(value.GetType(), value);
+						for (int i = 0; i < copy.Count; i++)
+							if (copy[i] != null && map.TryGetValue(copy[i], out mapped))
+								copy[i] = mapped;
+						field.SetValue(pair.Value, copy);
+					}
+					else if (value != null && map.TryGetValue(value, out mapped))
 						field.SetValue(pair.Value, mapped);
 				}
 			}
