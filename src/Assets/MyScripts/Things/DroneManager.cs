@@ -13,19 +13,55 @@ public class DroneManager : MonoBehaviour
 	public DeviceValue[]	ValueDroneUI	= new DeviceValue[3];
 	public bool				isMiniGameBallMapDisable;
 
+	// Degrees of lean before the ball map counts the drone as leaning.
+	public int				_nLeanAngle		= 15;
+	int						_nWallEvent		= DeviceData.R_NONE;
+	main					_main;
+
 	void Awake()
 	{
 		Instance = this;
 	}
 
+	// The counts the connected drone reports.
+	public void SetCount(Protocol.Count p_Count)
+	{
+		ValueDroneUI[(int)DeviceData.EDroneUI.COUNT_TAKE_OFF].value = p_Count.countTakeOff;
+		ValueDroneUI[(int)DeviceData.EDroneUI.COUNT_LANDING].value = p_Count.countLanding;
+		ValueDroneUI[(int)DeviceData.EDroneUI.COUNT_ACCIDENT].value = p_Count.countAccident;
+	}
+
+	// The button the drone or controller last reported, as DeviceData.R_1_ON … R_R_ON.
+	public void SetButton(int p_nWallEvent)
+	{
+		_nWallEvent = p_nWallEvent;
+	}
+
+	// Which way the first drone leans: roll left/right, pitch front (up) / back (down), the corners, or none.
 	public int GetEventBallMiniGame()
 	{
+		if (_main == null)
+			_main = FindObjectOfType<main>();
+
+		int nRoll = _main._eCurDroneType[0] == EDroneType.CODRONE2 ? _main._RobotConnector2[0].motion.angleRoll : _main._RobotConnector[0].AngleRoll;
+		int nPitch = _main._eCurDroneType[0] == EDroneType.CODRONE2 ? _main._RobotConnector2[0].motion.anglePitch : _main._RobotConnector[0].AnglePitch;
+		bool bLeft = nRoll < -_nLeanAngle, bRight = nRoll > _nLeanAngle;
+		bool bFront = nPitch > _nLeanAngle, bBack = nPitch < -_nLeanAngle;
+
+		if (bLeft)
+			return bFront ? DeviceData.L_LEFT_UP : bBack ? DeviceData.L_LEFT_DOWN : DeviceData.L_LEFT;
+		if (bRight)
+			return bFront ? DeviceData.L_RIGHT_UP : bBack ? DeviceData.L_RIGHT_DOWN : DeviceData.L_RIGHT;
+		if (bFront)
+			return DeviceData.L_FRONT;
+		if (bBack)
+			return DeviceData.L_BACK;
 		return DeviceData.L_NONE;
 	}
 
 	public int GetEventWallMiniGame()
 	{
-		return DeviceData.R_NONE;
+		return _nWallEvent;
 	}
 }
 
