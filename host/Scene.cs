@@ -24,6 +24,7 @@ public class Scene
 		scene.Create();
 		scene.Wire();
 		PlayerLoop.Load();
+		scene.Frame();
 		scene.Changes();
 		return scene;
 	}
