@@ -42,7 +42,7 @@ public class UIScrollBar : UIProgressBar { }
 // Picking an item up starts its drag.
 public class UIDragDropItem : MonoBehaviour
 {
-	public bool isDragging { get; private set; }
+	public bool isDragging;
 
 	public void OnDragDropStart() { isDragging = true; }
 }

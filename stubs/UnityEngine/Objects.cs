@@ -252,9 +252,6 @@ namespace UnityEngine
 			if (_parent != null) _parent.Children.Add(this);
 		}
 
-		public int childCount { get { return Children.Count; } }
-		public Transform GetChild(int index) { return Children[index]; }
-
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
 		public Quaternion rotation

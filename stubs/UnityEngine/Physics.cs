@@ -44,7 +44,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider { }
@@ -60,6 +59,5 @@ namespace UnityEngine
 
 		public GameObject gameObject { get; private set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
 	}
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1f;
-		public bool loop;
 		public bool isPlaying { get; private set; }
 
 		public void Play() { isPlaying = true; }

@@ -4,7 +4,6 @@ namespace UnityEngine.UI
 	public class Image : Behaviour
 	{
 		public Color color = Color.white;
-		public Sprite sprite;
 		public Sprite overrideSprite;
 	}
 
