@@ -71,6 +71,7 @@ public class Scene
 			connect._RobotConnectorBoard = board;
 			Each_SimDrone drone = Add<Each_SimDrone>("Each_SimDrone[" + i + "]");
 			drone._SimulationConnect = connect;
+			drone._nDroneNumber = i + 1;
 			drone._trDrone = drone.transform;
 			drone._trUp = Child(drone.transform, "up", Vector3.up);
 			drone._trLeft = Child(drone.transform, "left", Vector3.left);

@@ -50,8 +50,17 @@ public class SceneTests
 		Assert.Equal(EDroneState.FLY, drone._eDroneState);
 		Assert.True(drone.transform.localPosition.y > 50);
 
+		Vector3 before = drone.transform.localPosition;
+		Run("press W");
+		Run("press UpArrow");
+		Run("frames 60");
+		Run("release W");
+		Run("release UpArrow");
+		Assert.True(drone.transform.localPosition.y > before.y + 50);
+		Assert.True(drone.transform.localPosition.z > before.z + 50);
+
 		Run("tap Space");
-		Run("frames 300");
+		Run("frames 600");
 
 		Assert.Equal(EDroneState.READY, drone._eDroneState);
 		Assert.Equal(0f, drone.transform.localPosition.y);
@@ -73,5 +82,56 @@ public class SceneTests
 		Assert.Equal(1, sim._Game3GetPoint);
 		Assert.Contains("SimulationManager._lblGame3GetPoint: 1", Run("frames 1"));
 		Assert.Null(Object.FindObjectOfType<BlackBall>());
+	}
+
+	[Fact]
+	public void Simulator_F2_cycles_the_backgrounds_and_the_target_ball_counts_hits()
+	{
+		SimulationManager sim = _scene.Get<SimulationManager>();
+		Run("click main.Start_Sim");
+		Run("frames 2");
+
+		Assert.Contains("SimulationManager._lblCount: 1", Run("touch SimulationManager._Each_SimDrone1 TargetBall"));
+		foreach (int background in new[] { 2, 3, 1 })
+		{
+			Run("tap F2");
+			Assert.Equal(background, sim._nBG);
+		}
+	}
+
+	[Fact]
+	public void Simulator_games_score_balls_numbers_in_order_and_yellow_balls()
+	{
+		SimulationManager sim = _scene.Get<SimulationManager>();
+		Run("click main.Start_Sim");
+		Run("frames 2");
+		for (int i = 0; i < 4; i++)
+			Run("touch SimulationManager._Each_SimDrone1 GameBall1");
+		Run("touch SimulationManager._Each_SimDrone1 GameNum1");
+		Run("touch SimulationManager._Each_SimDrone1 GameNum3");
+		string yellow = Run("touch SimulationManager._Each_SimDrone1 YellowBall");
+
+		Assert.Equal(4, sim._nGame1Ball);
+		Assert.True(sim._goHighScore1.activeSelf);
+		Assert.Equal(1999, sim._nGame2Step);
+		Assert.Contains("SimulationManager._lblGetYellowBall: 1/20", yellow);
+		Assert.Contains("SimulationManager._lblHighScore4: 1", yellow);
+	}
+
+	[Fact]
+	public void Simulator_toggles_wind_view_and_RC_then_quits()
+	{
+		Each_SimDrone drone = _scene.Get<SimulationManager>()._Each_SimDrone1;
+		Run("click main.Start_Sim");
+		Run("frames 2");
+
+		Assert.Contains("SimulationManager._lblRCAbsoluteText: Absolute", Run("click SimulationManager.Change_RCMode"));
+		Assert.Contains("SimulationManager._lblViewModeText: B", Run("click SimulationManager.Change_View"));
+		Run("click SimulationManager.Wind_OnOff");
+		Run("frames 30");
+		Assert.NotEqual(Vector3.zero, _scene.Get<SimulationManager>()._v3WindPower);
+
+		Run("click main.Quit_Sim");
+		Assert.False(_scene.Get<SimulationManager>().enabled);
 	}
 }
