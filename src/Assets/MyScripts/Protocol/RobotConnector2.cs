@@ -1,8 +1,31 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 // The link to a CoDrone II, DIY or MINI through its controller's USB serial port.
+// Frame: 0A 55, dataType, length, from, to, payload, CRC16 (low byte first) over the four header bytes and the payload.
 public class RobotConnector2 : SerialConnector
 {
+	const byte	ADDRESS_APP			= 0x70;
+	const byte	ADDRESS_DRONE		= 0x10;
+
+	const byte	TYPE_REQUEST		= 0x04;
+	const byte	TYPE_CONTROL		= 0x10;
+	const byte	TYPE_COMMAND		= 0x11;
+	const byte	TYPE_LIGHTMODE		= 0x21;
+	const byte	TYPE_STATE			= 0x40;
+	const byte	TYPE_POSITION		= 0x42;
+	const byte	TYPE_ALTITUDE		= 0x43;
+	const byte	TYPE_MOTION			= 0x44;
+	const byte	TYPE_RANGE			= 0x45;
+	const byte	TYPE_COUNT			= 0x50;
+	const byte	TYPE_TRIM			= 0x52;
+	const byte	TYPE_FLOW			= 0x5A;
+
+	const byte	COMMAND_CONTROLSPEED	= 0x04;
+	const byte	COMMAND_CLEARBIAS		= 0x05;
+	const byte	COMMAND_FLIGHTEVENT		= 0x07;
+
 	public Controls.Quad8		quad8;
 
 	public Protocol.State		state;
@@ -33,4 +56,178 @@ public class RobotConnector2 : SerialConnector
 	public bool	_bIsDetailImageFlow;
 	public bool	_bIsDetailRange;
 	public bool	_bIsDetailSensor;
+
+	int					_nRequest;
+	CoDronSensorManager	_CoDronSensorManager;
+
+	void Update()
+	{
+		if (_opened == false)
+			return;
+
+		Read();
+		Receive();
+
+		Send(TYPE_CONTROL, (byte)quad8.roll, (byte)quad8.pitch, (byte)quad8.yaw, (byte)quad8.throttle);
+
+		if (Pressed(ref takeoffPressed))
+			Send(TYPE_COMMAND, COMMAND_FLIGHTEVENT, (byte)FlightEvents.Type.TakeOff);
+		if (Pressed(ref landingPressed))
+			Send(TYPE_COMMAND, COMMAND_FLIGHTEVENT, (byte)FlightEvents.Type.Landing);
+		if (Pressed(ref stopPressed))
+			Send(TYPE_COMMAND, COMMAND_FLIGHTEVENT, (byte)FlightEvents.Type.Stop);
+		if (Pressed(ref Flip_Front))
+			Send(TYPE_COMMAND, COMMAND_FLIGHTEVENT, (byte)FlightEvents.Type.FlipFront);
+		if (Pressed(ref Flip_Back))
+			Send(TYPE_COMMAND, COMMAND_FLIGHTEVENT, (byte)FlightEvents.Type.FlipRear);
+		if (Pressed(ref Flip_Left))
+			Send(TYPE_COMMAND, COMMAND_FLIGHTEVENT, (byte)FlightEvents.Type.FlipLeft);
+		if (Pressed(ref Flip_Right))
+			Send(TYPE_COMMAND, COMMAND_FLIGHTEVENT, (byte)FlightEvents.Type.FlipRight);
+		if (Pressed(ref clearbiasPressed))
+			Send(TYPE_COMMAND, COMMAND_CLEARBIAS, 0);
+		if (Pressed(ref SpeedPressed))
+			Send(TYPE_COMMAND, COMMAND_CONTROLSPEED, (byte)_nSpeed);
+		if (Pressed(ref trimPressed))
+			Send(TYPE_TRIM, (byte)trimRoll, (byte)(trimRoll >> 8), (byte)trimPitch, (byte)(trimPitch >> 8),
+				(byte)trimYaw, (byte)(trimYaw >> 8), (byte)trimThrottle, (byte)(trimThrottle >> 8));
+		if (Pressed(ref lightSend))
+			Send(TYPE_LIGHTMODE, (byte)Light_Selmevia.Drone.Mode.Type.BodyHold, 0, 0, (byte)lightRed, (byte)lightGreen, (byte)lightBlue);
+		if (Pressed(ref Count))
+			Send(TYPE_REQUEST, TYPE_COUNT);
+
+		// One telemetry request a frame, in turn among what the shown views need.
+		List<byte> lstRequest = new List<byte> { TYPE_STATE, TYPE_TRIM };
+		if (_bIsAllSensor || _bIsDetailAxis)
+			lstRequest.Add(TYPE_MOTION);
+		if (_bIsAllSensor || _bIsDetailSensor || _bIsDetailRange)
+			lstRequest.Add(TYPE_ALTITUDE);
+		if (_bIsAllSensor || _bIsDetailRange)
+			lstRequest.Add(TYPE_RANGE);
+		if (_bIsAllSensor || _bIsDetailImageFlow)
+		{
+			lstRequest.Add(TYPE_POSITION);
+			lstRequest.Add(TYPE_FLOW);
+		}
+		_nRequest = (_nRequest + 1) % lstRequest.Count;
+		Send(TYPE_REQUEST, lstRequest[_nRequest]);
+	}
+
+	static bool Pressed(ref int p_nCount)
+	{
+		if (p_nCount <= 0)
+			return false;
+		p_nCount = p_nCount - 1;
+		return true;
+	}
+
+	void Send(byte p_Type, params byte[] p_Data)
+	{
+		byte[] packet = new byte[p_Data.Length + 8];
+		packet[0] = 0x0A;
+		packet[1] = 0x55;
+		packet[2] = p_Type;
+		packet[3] = (byte)p_Data.Length;
+		packet[4] = ADDRESS_APP;
+		packet[5] = ADDRESS_DRONE;
+		p_Data.CopyTo(packet, 6);
+		ushort crc = Crc16(packet, 2, p_Data.Length + 4);
+		packet[packet.Length - 2] = (byte)crc;
+		packet[packet.Length - 1] = (byte)(crc >> 8);
+		Write(packet);
+	}
+
+	// Takes each whole packet off the front of _lstReceive; a bad CRC drops it, a cut packet waits for the rest.
+	void Receive()
+	{
+		while (true)
+		{
+			int nStart = 0;
+			while (nStart + 1 < _lstReceive.Count && (_lstReceive[nStart] != 0x0A || _lstReceive[nStart + 1] != 0x55))
+				nStart++;
+			_lstReceive.RemoveRange(0, nStart);
+
+			if (_lstReceive.Count < 8 || _lstReceive.Count < _lstReceive[3] + 8)
+				return;
+
+			int nLength = _lstReceive[3];
+			byte[] data = _lstReceive.GetRange(6, nLength).ToArray();
+			ushort crc = (ushort)(_lstReceive[nLength + 6] | (_lstReceive[nLength + 7] << 8));
+
+			if (crc == Crc16(_lstReceive, 2, nLength + 4))
+			{
+				Parse(_lstReceive[2], data);
+				_lstReceive.RemoveRange(0, nLength + 8);
+			}
+			else
+			{
+				_lstReceive.RemoveRange(0, 2);
+			}
+		}
+	}
+
+	void Parse(byte p_Type, byte[] p_Data)
+	{
+		switch (p_Type)
+		{
+			case TYPE_STATE:
+				state = Read<Protocol.State>(p_Data, 8);
+				break;
+			case TYPE_TRIM:
+				trim = Read<Protocol.Trim>(p_Data, 8);
+				break;
+			case TYPE_MOTION:
+				motion = Read<Protocol.Motion>(p_Data, 18);
+				break;
+			case TYPE_ALTITUDE:
+				altitude = Read<Protocol.Altitude>(p_Data, 16);
+				break;
+			case TYPE_RANGE:
+				range = Read<Protocol.Range>(p_Data, 12);
+				break;
+			case TYPE_POSITION:
+				position = Read<Protocol.Position>(p_Data, 12);
+				break;
+			case TYPE_FLOW:
+				flow = Read<Protocol.Flow>(p_Data, 8);
+				break;
+			case TYPE_COUNT:
+				if (p_Data.Length < 14)
+					break;
+				Protocol.Count count = Read<Protocol.Count>(p_Data, 14);
+				if (_CoDronSensorManager == null)
+					_CoDronSensorManager = FindObjectOfType<CoDronSensorManager>();
+				_CoDronSensorManager.Show_Count(count.timeSystem, count.timeFlight, count.countTakeOff, count.countLanding, count.countAccident);
+				if (DroneManager.Instance != null)
+					DroneManager.Instance.SetCount(count);
+				break;
+		}
+	}
+
+	// The fields of T in order, little-endian, from a payload of p_nSize bytes; a shorter payload leaves T empty.
+	static T Read<T>(byte[] p_Data, int p_nSize) where T : struct
+	{
+		object value = new T();
+		if (p_Data.Length < p_nSize)
+			return (T)value;
+
+		int nOffset = 0;
+		foreach (System.Reflection.FieldInfo field in typeof(T).GetFields())
+		{
+			Type type = field.FieldType;
+			int nSize = System.Runtime.InteropServices.Marshal.SizeOf(type);
+			ulong nBits = 0;
+			for (int i = nSize - 1; i >= 0; i--)
+				nBits = (nBits << 8) | p_Data[nOffset + i];
+			nOffset += nSize;
+
+			if (type == typeof(float))
+				field.SetValue(value, BitConverter.ToSingle(BitConverter.GetBytes((uint)nBits), 0));
+			else if (type == typeof(short))
+				field.SetValue(value, (short)nBits);
+			else
+				field.SetValue(value, Convert.ChangeType(nBits, type));
+		}
+		return (T)value;
+	}
 }

@@ -1,0 +1,198 @@
+// Stand-in for the devices the program talks to over serial ports (drones, the BLE link dongle, joystick controllers):
+// socat makes a pty pair, links the program's end at the given name (e.g. /dev/ttyUSB90, which the program's port
+// search lists) and a Device plays one device on the other end. Written from the program's callers and
+// ../shared/PROTOCOL.md, not from any maker's code.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+
+public abstract class Device : IDisposable
+{
+	// Tests set it to TextWriter.Null; the console program prints each packet in words.
+	public TextWriter	Log		= Console.Out;
+
+	protected readonly object	_lock		= new object();
+
+	// Drone 4 frames (CoDrone II and its controller) carry from and to after the length; the Petrone link's do not.
+	readonly bool		_bAddressed;
+	readonly List<byte>	_lstBuffer	= new List<byte>();
+	Process				_socat;
+	FileStream			_stream;
+	bool				_bRunning;
+
+	protected Device(bool p_bAddressed)
+	{
+		_bAddressed = p_bAddressed;
+	}
+
+	public static Device Create(string p_strMode)
+	{
+		switch (p_strMode)
+		{
+			case "codrone2":	return new CoDrone2();
+		}
+		throw new ArgumentException("modes: codrone2");
+	}
+
+	public void Start(string p_strPortName)
+	{
+		string strEnd = "/tmp/devices" + p_strPortName.Replace('/', '_');
+		File.Delete(p_strPortName);
+		File.Delete(strEnd);
+		_socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + p_strPortName + " pty,raw,echo=0,link=" + strEnd) { UseShellExecute = false });
+		for (int i = 0; i < 100 && !(File.Exists(p_strPortName) && File.Exists(strEnd)); i++)
+			Thread.Sleep(20);
+		_stream = new FileStream(strEnd, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
+		_bRunning = true;
+		new Thread(ReadLoop) { IsBackground = true }.Start();
+		new Thread(TickLoop) { IsBackground = true }.Start();
+		Log.WriteLine(GetType().Name + " on " + p_strPortName);
+	}
+
+	public void Dispose()
+	{
+		_bRunning = false;
+		try
+		{
+			_socat.Kill();
+			_socat.WaitForExit();
+		}
+		catch (InvalidOperationException)
+		{
+		}
+		_stream.Dispose();
+	}
+
+	void ReadLoop()
+	{
+		byte[] buffer = new byte[256];
+		while (_bRunning)
+		{
+			int nCount;
+			try
+			{
+				nCount = _stream.Read(buffer, 0, buffer.Length);
+			}
+			catch (IOException)
+			{
+				return;
+			}
+			lock (_lock)
+			{
+				for (int i = 0; i < nCount; i++)
+					_lstBuffer.Add(buffer[i]);
+				Frames();
+			}
+		}
+	}
+
+	void TickLoop()
+	{
+		while (_bRunning)
+		{
+			Thread.Sleep(20);
+			lock (_lock)
+				Tick(0.02f);
+		}
+	}
+
+	// Each whole packet with a good CRC goes to Receive; anything else is skipped up to the next start code.
+	void Frames()
+	{
+		int nHeader = _bAddressed ? 4 : 2;
+		while (true)
+		{
+			int nStart = _lstBuffer.FindIndex(b => b == 0x0A);
+			if (nStart < 0 || nStart + 1 >= _lstBuffer.Count)
+			{
+				_lstBuffer.RemoveRange(0, nStart < 0 ? _lstBuffer.Count : nStart);
+				return;
+			}
+			_lstBuffer.RemoveRange(0, nStart);
+			if (_lstBuffer[1] != 0x55)
+			{
+				_lstBuffer.RemoveAt(0);
+				continue;
+			}
+			if (_lstBuffer.Count < nHeader + 4 || _lstBuffer.Count < nHeader + 4 + _lstBuffer[3])
+				return;
+
+			int nLength = _lstBuffer[3];
+			ushort crc = (ushort)(_lstBuffer[nHeader + 2 + nLength] | (_lstBuffer[nHeader + 3 + nLength] << 8));
+			if (crc != SerialConnector.Crc16(_lstBuffer, 2, nHeader + nLength))
+			{
+				Log.WriteLine("dropped a packet with a bad CRC");
+				_lstBuffer.RemoveRange(0, 2);
+				continue;
+			}
+			byte[] payload = _lstBuffer.GetRange(nHeader + 2, nLength).ToArray();
+			byte type = _lstBuffer[2];
+			byte to = _bAddressed ? _lstBuffer[5] : (byte)0;
+			_lstBuffer.RemoveRange(0, nHeader + 4 + nLength);
+			Receive(type, to, payload, crc);
+		}
+	}
+
+	protected abstract void Receive(byte p_Type, byte p_To, byte[] p_Payload, ushort p_Crc);
+
+	// State that changes with time (battery, height, …), every 20 ms.
+	protected virtual void Tick(float p_fSeconds)
+	{
+	}
+
+	// A line typed on the device's console (e.g. "hit", "stick L 0 60").
+	public void Command(string p_strLine)
+	{
+		lock (_lock)
+		{
+			if (Typed(p_strLine.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)) == false)
+				Log.WriteLine("unknown command: " + p_strLine);
+		}
+	}
+
+	protected virtual bool Typed(string[] p_strWords)
+	{
+		return false;
+	}
+
+	protected void Send(byte p_Type, byte p_From, byte p_To, byte[] p_Payload)
+	{
+		List<byte> packet = new List<byte> { 0x0A, 0x55, p_Type, (byte)p_Payload.Length };
+		if (_bAddressed)
+		{
+			packet.Add(p_From);
+			packet.Add(p_To);
+		}
+		packet.AddRange(p_Payload);
+		ushort crc = SerialConnector.Crc16(packet, 2, packet.Count - 2);
+		packet.Add((byte)crc);
+		packet.Add((byte)(crc >> 8));
+		try
+		{
+			_stream.Write(packet.ToArray(), 0, packet.Count);
+			_stream.Flush();
+		}
+		catch (IOException)
+		{
+		}
+	}
+
+	// Little-endian payload writing and reading.
+	protected static void Put(List<byte> p_lst, long p_nValue, int p_nSize)
+	{
+		for (int i = 0; i < p_nSize; i++)
+			p_lst.Add((byte)(p_nValue >> (8 * i)));
+	}
+
+	protected static void Put(List<byte> p_lst, float p_fValue)
+	{
+		p_lst.AddRange(BitConverter.GetBytes(p_fValue));
+	}
+
+	protected static short S16(byte[] p_Data, int p_nOffset)
+	{
+		return (short)(p_Data[p_nOffset] | (p_Data[p_nOffset + 1] << 8));
+	}
+}

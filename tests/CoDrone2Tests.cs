@@ -1,0 +1,160 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The jobs on a CoDrone II, run from the start against the device stand-in on /dev/ttyUSB90.
+public class CoDrone2Tests : IDisposable
+{
+	readonly Scene _scene = Scene.Build();
+	readonly Commands _commands;
+	readonly CoDrone2 _drone = new CoDrone2 { Log = TextWriter.Null };
+
+	public CoDrone2Tests()
+	{
+		_drone.Start("/dev/ttyUSB90");
+		_commands = new Commands(_scene);
+		Run("frames 2");
+	}
+
+	public void Dispose()
+	{
+		Run("quit");
+		_drone.Dispose();
+	}
+
+	string Run(params string[] lines)
+	{
+		return string.Join("\n", lines.SelectMany(line => _commands.Run(line)));
+	}
+
+	string Connect(string drone = "CoDrone II", string port = "/dev/ttyUSB90")
+	{
+		return Run("set main._UIDroneList.value \"" + drone + "\"", "click main.Change_Drone",
+			"set main._UIPortList.value " + port, "click main.Connect_Port", "frames 20");
+	}
+
+	[Fact]
+	public void Connects_on_the_stand_ins_port_fails_on_one_that_does_not_open_and_disconnects()
+	{
+		Assert.Contains("main._lblDisconnect: Fail", Connect(port: "/dev/ttyUSB99"));
+
+		Connect();
+		RobotConnector2 link = _scene.Main._RobotConnector2[0];
+		Assert.True(link._opened);
+		Assert.Equal(100, link.state.battery);
+
+		Run("click main.Disconnect_Port");
+		Assert.False(link._opened);
+	}
+
+	[Fact]
+	public void Keys_fly_it()
+	{
+		Connect();
+		Run("press W", "press UpArrow", "frames 30");
+		sbyte[] sticks = (sbyte[])_drone.Sticks.Clone();
+		Run("release W", "release UpArrow");
+
+		Assert.True(sticks[3] > 0);
+		Assert.True(sticks[1] > 0);
+	}
+
+	[Fact]
+	public void Takes_off_flips_changes_speed_lands_and_stops()
+	{
+		Connect("CoDrone MINI");
+		Run("tap LeftShift", "frames 90");
+		Assert.Equal(CoDrone2.FLIGHT, _drone.ModeFlight);
+
+		Run("press Tab", "frames 1", "click main.PressKey_Up", "release Tab", "frames 10");
+		Assert.Equal(1, _drone.Flips);
+
+		Run("tap O", "frames 10");
+		Assert.Equal(2, _drone.ControlSpeed);
+
+		Run("tap Space", "frames 10");
+		Assert.Equal(CoDrone2.LANDING, _drone.ModeFlight);
+		Run("tap Space", "frames 10");
+		Assert.Equal(CoDrone2.READY, _drone.ModeFlight);
+	}
+
+	[Fact]
+	public void Trim_keys_set_the_drones_trim_and_gyro_reset_clears_it()
+	{
+		Connect();
+		string screen = Run("tap J", "frames 20");
+		Assert.Equal(-10, _drone.Trim[0]);
+		Assert.Contains("CoDronSensorManager._lblTrim_Roll: -10", screen);
+
+		Run("click main.ResetGyro", "frames 10");
+		Assert.Equal(0, _drone.Trim[0]);
+	}
+
+	[Fact]
+	public void Telemetry_shows_battery_position_sensors_and_holds_the_height()
+	{
+		_drone.Battery = 30f;
+		Assert.Contains("CoDronSensorManager._lblTemperature: 25 ℃", Connect());
+
+		Assert.Contains("main._lblPositionZ: 0.8", Run("tap LeftShift", "frames 90"));
+		Assert.True(_scene.Get<CoDronSensorManager>()._sprWarningBatt.enabled);
+
+		Run("click CoDronSensorManager.On_BottomSensorBox", "set CoDronSensorManager._scrAltSlide.value 1",
+			"click CoDronSensorManager.ChangeAltSlide", "frames 120");
+		Assert.True(_drone.Height > 1.1f);
+	}
+
+	[Fact]
+	public void Led_sliders_colour_the_drone()
+	{
+		Connect();
+		Run("set CoDronSensorManager._slRed.value 1", "set CoDronSensorManager._slGreen.value 0",
+			"set CoDronSensorManager._slBlue.value 0.5", "click CoDronSensorManager.ChangeLED", "frames 10");
+
+		Assert.Equal(new byte[] { 255, 0, 127 }, _drone.Light);
+	}
+
+	[Fact]
+	public void Twin_control_after_the_F12_code_flies_two_drones()
+	{
+		using (CoDrone2 second = new CoDrone2 { Log = TextWriter.Null })
+		{
+			second.Start("/dev/ttyUSB91");
+			Connect();
+			Run("tap F12");
+			foreach (string key in new[] { "Up", "Down", "Left", "Right", "Left", "Up", "Left", "Up", "Right", "Right", "Right", "Down" })
+				Run("tap " + key + "Arrow");
+			Run("frames 2", "click GroupControlManager.Select_ConnectDron_2_Twin");
+			Connect(port: "/dev/ttyUSB91");
+
+			Run("press W", "press UpArrow", "frames 30");
+			sbyte first = _drone.Sticks[1], other = second.Sticks[1];
+			Run("release W", "release UpArrow");
+			Assert.True(_scene.Get<GroupControlManager>()._bIsTwinControl);
+			Assert.True(first > 0);
+			Assert.True(other > 0);
+		}
+	}
+
+	[Fact]
+	public void Ball_game_follows_the_drones_attitude()
+	{
+		Connect();
+		_drone.Command("tilt 20 0");
+		Run("click MiniGameManager.MiniGame_OnOff", "frames 60");
+
+		Assert.Equal(340f, _scene.Get<MiniGameManager>()._trCam.localEulerAngles.z, 1);
+	}
+
+	[Fact]
+	public void F1_shows_the_drones_flight_counts()
+	{
+		Connect();
+		Run("tap LeftShift", "frames 30");
+
+		Assert.Contains("main._lblCount: F. 00:00     T. 1     L. 0     A. 0", Run("tap F1", "frames 10"));
+		Assert.Equal("1", _commands.Resolve("DeviceValues.Count[0].text"));
+	}
+}
