@@ -157,4 +157,43 @@ public class CoDrone2Tests : IDisposable
 		Assert.Contains("main._lblCount: F. 00:00     T. 1     L. 0     A. 0", Run("tap F1", "frames 10"));
 		Assert.Equal("1", _commands.Resolve("DeviceValues.Count[0].text"));
 	}
+
+	// A line that sends the bytes it is given.
+	class Line : Device
+	{
+		public Line() : base(true)
+		{
+		}
+
+		protected override void Receive(byte p_Type, byte p_To, byte[] p_Payload, ushort p_Crc)
+		{
+		}
+
+		public void Send(params byte[] p_Bytes)
+		{
+			Write(p_Bytes);
+		}
+	}
+
+	[Fact]
+	public void Packets_with_a_bad_crc_or_cut_short_are_dropped_and_reading_goes_on()
+	{
+		using (Line line = new Line { Log = TextWriter.Null })
+		{
+			line.Start("/dev/ttyUSB92");
+			RobotConnector2 link = _scene.Main._RobotConnector2[3];
+			link.portName = "/dev/ttyUSB92";
+			link.enabled = true;
+			link.Connect();
+
+			line.Send(0x0A, 0x55, 0x40, 0x08, 0x10, 0x70, 0x10, 0x10, 0x10, 0x10, 0x02, 0x01, 0x01, 77, 0x92, 0x24);
+			line.Send(0x0A, 0x55, 0x40, 0x08, 0x10, 0x70, 0x10, 0x10, 0x10, 0x10, 0x02, 0x01, 0x01, 50, 0x00, 0x00);
+			line.Send(0x0A, 0x55, 0x52, 0x08, 0x10, 0x70, 0x05);
+			line.Send(0x0A, 0x55, 0x52, 0x08, 0x10, 0x70, 0x05, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x87, 0x39);
+			Run("frames 10");
+
+			Assert.Equal(77, link.state.battery);
+			Assert.Equal(5, link.trim.roll);
+		}
+	}
 }

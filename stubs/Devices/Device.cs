@@ -169,9 +169,14 @@ public abstract class Device : IDisposable
 		ushort crc = SerialConnector.Crc16(packet, 2, packet.Count - 2);
 		packet.Add((byte)crc);
 		packet.Add((byte)(crc >> 8));
+		Write(packet.ToArray());
+	}
+
+	protected void Write(byte[] p_Bytes)
+	{
 		try
 		{
-			_stream.Write(packet.ToArray(), 0, packet.Count);
+			_stream.Write(p_Bytes, 0, p_Bytes.Length);
 			_stream.Flush();
 		}
 		catch (IOException)
