@@ -1,38 +1,13 @@
-using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
 // The jobs on a CoDrone II, run from the start against the device stand-in on /dev/ttyUSB90.
-public class CoDrone2Tests : IDisposable
+public class CoDrone2Tests : DeviceTests<CoDrone2>
 {
-	readonly Scene _scene = Scene.Build();
-	readonly Commands _commands;
-	readonly CoDrone2 _drone = new CoDrone2 { Log = TextWriter.Null };
-
-	public CoDrone2Tests()
-	{
-		_drone.Start("/dev/ttyUSB90");
-		_commands = new Commands(_scene);
-		Run("frames 2");
-	}
-
-	public void Dispose()
-	{
-		Run("quit");
-		_drone.Dispose();
-	}
-
-	string Run(params string[] lines)
-	{
-		return string.Join("\n", lines.SelectMany(line => _commands.Run(line)));
-	}
-
 	string Connect(string drone = "CoDrone II", string port = "/dev/ttyUSB90")
 	{
-		return Run("set main._UIDroneList.value \"" + drone + "\"", "click main.Change_Drone",
-			"set main._UIPortList.value " + port, "click main.Connect_Port", "frames 20");
+		return base.Connect(drone, port);
 	}
 
 	[Fact]
@@ -54,7 +29,7 @@ public class CoDrone2Tests : IDisposable
 	{
 		Connect();
 		Run("press W", "press UpArrow", "frames 30");
-		sbyte[] sticks = (sbyte[])_drone.Sticks.Clone();
+		sbyte[] sticks = (sbyte[])_device.Sticks.Clone();
 		Run("release W", "release UpArrow");
 
 		Assert.True(sticks[3] > 0);
@@ -66,18 +41,18 @@ public class CoDrone2Tests : IDisposable
 	{
 		Connect("CoDrone MINI");
 		Run("tap LeftShift", "frames 90");
-		Assert.Equal(CoDrone2.FLIGHT, _drone.ModeFlight);
+		Assert.Equal(CoDrone2.FLIGHT, _device.ModeFlight);
 
 		Run("press Tab", "frames 1", "click main.PressKey_Up", "release Tab", "frames 10");
-		Assert.Equal(1, _drone.Flips);
+		Assert.Equal(1, _device.Flips);
 
 		Run("tap O", "frames 10");
-		Assert.Equal(2, _drone.ControlSpeed);
+		Assert.Equal(2, _device.ControlSpeed);
 
 		Run("tap Space", "frames 10");
-		Assert.Equal(CoDrone2.LANDING, _drone.ModeFlight);
+		Assert.Equal(CoDrone2.LANDING, _device.ModeFlight);
 		Run("tap Space", "frames 10");
-		Assert.Equal(CoDrone2.READY, _drone.ModeFlight);
+		Assert.Equal(CoDrone2.READY, _device.ModeFlight);
 	}
 
 	[Fact]
@@ -85,17 +60,17 @@ public class CoDrone2Tests : IDisposable
 	{
 		Connect();
 		string screen = Run("tap J", "frames 20");
-		Assert.Equal(-10, _drone.Trim[0]);
+		Assert.Equal(-10, _device.Trim[0]);
 		Assert.Contains("CoDronSensorManager._lblTrim_Roll: -10", screen);
 
 		Run("click main.ResetGyro", "frames 10");
-		Assert.Equal(0, _drone.Trim[0]);
+		Assert.Equal(0, _device.Trim[0]);
 	}
 
 	[Fact]
 	public void Telemetry_shows_battery_position_sensors_and_holds_the_height()
 	{
-		_drone.Battery = 30f;
+		_device.Battery = 30f;
 		Assert.Contains("CoDronSensorManager._lblTemperature: 25 ℃", Connect());
 
 		Assert.Contains("main._lblPositionZ: 0.8", Run("tap LeftShift", "frames 90"));
@@ -103,7 +78,7 @@ public class CoDrone2Tests : IDisposable
 
 		Run("click CoDronSensorManager.On_BottomSensorBox", "set CoDronSensorManager._scrAltSlide.value 1",
 			"click CoDronSensorManager.ChangeAltSlide", "frames 120");
-		Assert.True(_drone.Height > 1.1f);
+		Assert.True(_device.Height > 1.1f);
 	}
 
 	[Fact]
@@ -113,7 +88,7 @@ public class CoDrone2Tests : IDisposable
 		Run("set CoDronSensorManager._slRed.value 1", "set CoDronSensorManager._slGreen.value 0",
 			"set CoDronSensorManager._slBlue.value 0.5", "click CoDronSensorManager.ChangeLED", "frames 10");
 
-		Assert.Equal(new byte[] { 255, 0, 127 }, _drone.Light);
+		Assert.Equal(new byte[] { 255, 0, 127 }, _device.Light);
 	}
 
 	[Fact]
@@ -130,7 +105,7 @@ public class CoDrone2Tests : IDisposable
 			Connect(port: "/dev/ttyUSB91");
 
 			Run("press W", "press UpArrow", "frames 30");
-			sbyte first = _drone.Sticks[1], other = second.Sticks[1];
+			sbyte first = _device.Sticks[1], other = second.Sticks[1];
 			Run("release W", "release UpArrow");
 			Assert.True(_scene.Get<GroupControlManager>()._bIsTwinControl);
 			Assert.True(first > 0);
@@ -142,7 +117,7 @@ public class CoDrone2Tests : IDisposable
 	public void Ball_game_follows_the_drones_attitude()
 	{
 		Connect();
-		_drone.Command("tilt 20 0");
+		_device.Command("tilt 20 0");
 		Run("click MiniGameManager.MiniGame_OnOff", "frames 60");
 
 		Assert.Equal(340f, _scene.Get<MiniGameManager>()._trCam.localEulerAngles.z, 1);

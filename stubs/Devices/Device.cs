@@ -32,8 +32,9 @@ public abstract class Device : IDisposable
 		switch (p_strMode)
 		{
 			case "codrone2":	return new CoDrone2();
+			case "codrone":		return new CoDrone();
 		}
-		throw new ArgumentException("modes: codrone2");
+		throw new ArgumentException("modes: codrone2, codrone");
 	}
 
 	public void Start(string p_strPortName)

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -66,7 +65,7 @@ public class RobotConnector2 : SerialConnector
 			return;
 
 		Read();
-		Receive();
+		Receive(4);
 
 		Send(TYPE_CONTROL, (byte)quad8.roll, (byte)quad8.pitch, (byte)quad8.yaw, (byte)quad8.throttle);
 
@@ -123,50 +122,10 @@ public class RobotConnector2 : SerialConnector
 
 	void Send(byte p_Type, params byte[] p_Data)
 	{
-		byte[] packet = new byte[p_Data.Length + 8];
-		packet[0] = 0x0A;
-		packet[1] = 0x55;
-		packet[2] = p_Type;
-		packet[3] = (byte)p_Data.Length;
-		packet[4] = ADDRESS_APP;
-		packet[5] = ADDRESS_DRONE;
-		p_Data.CopyTo(packet, 6);
-		ushort crc = Crc16(packet, 2, p_Data.Length + 4);
-		packet[packet.Length - 2] = (byte)crc;
-		packet[packet.Length - 1] = (byte)(crc >> 8);
-		Write(packet);
+		Send(new byte[] { p_Type, (byte)p_Data.Length, ADDRESS_APP, ADDRESS_DRONE }, p_Data);
 	}
 
-	// Takes each whole packet off the front of _lstReceive; a bad CRC drops it, a cut packet waits for the rest.
-	void Receive()
-	{
-		while (true)
-		{
-			int nStart = 0;
-			while (nStart + 1 < _lstReceive.Count && (_lstReceive[nStart] != 0x0A || _lstReceive[nStart + 1] != 0x55))
-				nStart++;
-			_lstReceive.RemoveRange(0, nStart);
-
-			if (_lstReceive.Count < 8 || _lstReceive.Count < _lstReceive[3] + 8)
-				return;
-
-			int nLength = _lstReceive[3];
-			byte[] data = _lstReceive.GetRange(6, nLength).ToArray();
-			ushort crc = (ushort)(_lstReceive[nLength + 6] | (_lstReceive[nLength + 7] << 8));
-
-			if (crc == Crc16(_lstReceive, 2, nLength + 4))
-			{
-				Parse(_lstReceive[2], data);
-				_lstReceive.RemoveRange(0, nLength + 8);
-			}
-			else
-			{
-				_lstReceive.RemoveRange(0, 2);
-			}
-		}
-	}
-
-	void Parse(byte p_Type, byte[] p_Data)
+	protected override void Parse(byte p_Type, byte[] p_Data)
 	{
 		switch (p_Type)
 		{
@@ -202,32 +161,5 @@ public class RobotConnector2 : SerialConnector
 					DroneManager.Instance.SetCount(count);
 				break;
 		}
-	}
-
-	// The fields of T in order, little-endian, from a payload of p_nSize bytes; a shorter payload leaves T empty.
-	static T Read<T>(byte[] p_Data, int p_nSize) where T : struct
-	{
-		object value = new T();
-		if (p_Data.Length < p_nSize)
-			return (T)value;
-
-		int nOffset = 0;
-		foreach (System.Reflection.FieldInfo field in typeof(T).GetFields())
-		{
-			Type type = field.FieldType;
-			int nSize = System.Runtime.InteropServices.Marshal.SizeOf(type);
-			ulong nBits = 0;
-			for (int i = nSize - 1; i >= 0; i--)
-				nBits = (nBits << 8) | p_Data[nOffset + i];
-			nOffset += nSize;
-
-			if (type == typeof(float))
-				field.SetValue(value, BitConverter.ToSingle(BitConverter.GetBytes((uint)nBits), 0));
-			else if (type == typeof(short))
-				field.SetValue(value, (short)nBits);
-			else
-				field.SetValue(value, Convert.ChangeType(nBits, type));
-		}
-		return (T)value;
 	}
 }

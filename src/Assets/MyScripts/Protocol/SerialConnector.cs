@@ -125,6 +125,80 @@ public class SerialConnector : MonoBehaviour
 		}
 	}
 
+	// Sends 0A 55, the header (type, length and, in Drone 4 frames, from and to), the payload and its CRC16, low byte first.
+	protected void Send(byte[] p_Header, byte[] p_Data)
+	{
+		List<byte> packet = new List<byte> { 0x0A, 0x55 };
+		packet.AddRange(p_Header);
+		packet.AddRange(p_Data);
+		ushort crc = Crc16(packet, 2, packet.Count - 2);
+		packet.Add((byte)crc);
+		packet.Add((byte)(crc >> 8));
+		Write(packet.ToArray());
+	}
+
+	// Takes each whole packet off the front of _lstReceive and hands it to Parse; p_nHeader is the header's size after
+	// 0A 55 (2, or 4 with from and to). A bad CRC drops the packet, a cut packet waits for the rest.
+	protected void Receive(int p_nHeader)
+	{
+		while (true)
+		{
+			int nStart = 0;
+			while (nStart + 1 < _lstReceive.Count && (_lstReceive[nStart] != 0x0A || _lstReceive[nStart + 1] != 0x55))
+				nStart++;
+			_lstReceive.RemoveRange(0, nStart);
+
+			if (_lstReceive.Count < p_nHeader + 4 || _lstReceive.Count < _lstReceive[3] + p_nHeader + 4)
+				return;
+
+			int nLength = _lstReceive[3];
+			byte[] data = _lstReceive.GetRange(p_nHeader + 2, nLength).ToArray();
+			ushort crc = (ushort)(_lstReceive[nLength + p_nHeader + 2] | (_lstReceive[nLength + p_nHeader + 3] << 8));
+
+			if (crc == Crc16(_lstReceive, 2, nLength + p_nHeader))
+			{
+				byte type = _lstReceive[2];
+				_lstReceive.RemoveRange(0, nLength + p_nHeader + 4);
+				Parse(type, data);
+			}
+			else
+			{
+				_lstReceive.RemoveRange(0, 2);
+			}
+		}
+	}
+
+	protected virtual void Parse(byte p_Type, byte[] p_Data)
+	{
+	}
+
+	// The fields of T in order, little-endian, from a payload of p_nSize bytes; a shorter payload leaves T empty.
+	protected static T Read<T>(byte[] p_Data, int p_nSize) where T : struct
+	{
+		object value = new T();
+		if (p_Data.Length < p_nSize)
+			return (T)value;
+
+		int nOffset = 0;
+		foreach (System.Reflection.FieldInfo field in typeof(T).GetFields())
+		{
+			Type type = field.FieldType;
+			int nSize = System.Runtime.InteropServices.Marshal.SizeOf(type);
+			ulong nBits = 0;
+			for (int i = nSize - 1; i >= 0; i--)
+				nBits = (nBits << 8) | p_Data[nOffset + i];
+			nOffset += nSize;
+
+			if (type == typeof(float))
+				field.SetValue(value, BitConverter.ToSingle(BitConverter.GetBytes((uint)nBits), 0));
+			else if (type == typeof(short))
+				field.SetValue(value, (short)nBits);
+			else
+				field.SetValue(value, Convert.ChangeType(nBits, type));
+		}
+		return (T)value;
+	}
+
 	// CRC-16/XMODEM: polynomial 0x1021, initial value 0.
 	public static ushort Crc16(IList<byte> data, int offset, int count)
 	{
