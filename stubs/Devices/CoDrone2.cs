@@ -56,10 +56,7 @@ public class CoDrone2 : Device
 
 		if (p_Type == 0x10 && p_Payload.Length == 4)
 		{
-			if (((sbyte)p_Payload[0] != Sticks[0]) || ((sbyte)p_Payload[1] != Sticks[1]) || ((sbyte)p_Payload[2] != Sticks[2]) || ((sbyte)p_Payload[3] != Sticks[3]))
-				Log.WriteLine("control: roll {0} pitch {1} yaw {2} throttle {3}", (sbyte)p_Payload[0], (sbyte)p_Payload[1], (sbyte)p_Payload[2], (sbyte)p_Payload[3]);
-			for (int i = 0; i < 4; i++)
-				Sticks[i] = (sbyte)p_Payload[i];
+			TakeSticks(Sticks, p_Payload);
 		}
 		else if (p_Type == 0x11 && p_Payload.Length == 2)
 		{

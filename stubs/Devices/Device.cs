@@ -33,8 +33,9 @@ public abstract class Device : IDisposable
 		{
 			case "codrone2":	return new CoDrone2();
 			case "codrone":		return new CoDrone();
+			case "dronefighter":	return new DroneFighter();
 		}
-		throw new ArgumentException("modes: codrone2, codrone");
+		throw new ArgumentException("modes: codrone2, codrone, dronefighter");
 	}
 
 	public void Start(string p_strPortName)
@@ -183,6 +184,19 @@ public abstract class Device : IDisposable
 		catch (IOException)
 		{
 		}
+	}
+
+	// Control sticks (roll, pitch, yaw, throttle) from the payload's first four bytes, printed when they change.
+	protected void TakeSticks(sbyte[] p_Sticks, byte[] p_Payload)
+	{
+		bool bChanged = false;
+		for (int i = 0; i < 4; i++)
+		{
+			bChanged |= p_Sticks[i] != (sbyte)p_Payload[i];
+			p_Sticks[i] = (sbyte)p_Payload[i];
+		}
+		if (bChanged)
+			Log.WriteLine("control: roll {0} pitch {1} yaw {2} throttle {3}", p_Sticks[0], p_Sticks[1], p_Sticks[2], p_Sticks[3]);
 	}
 
 	// Little-endian payload writing and reading.

@@ -7,6 +7,10 @@ using UnityEngine;
 // main.ContinuousSend: 9 the state (battery, flight/drive mode), 20 the sensor panel's data in turn (IMU, pressure,
 // range, motors), 14 the flight trim, asked while the motors read zero: on the ground, where trims are changed.
 // The firmware version is UpdateInformation's imageVersion: main version in its high byte, sub version in its low byte.
+// Drone Fighter: PROTOCOL.md has no packet for it; framed as the Petrone link frames it, worked out from the callers.
+// SerialWrite sends Control (0x10, 5 bytes): roll, pitch, yaw, throttle s8 (-100..100) and the event byte main passes.
+// The drone answers each with its state (0x31, 5 bytes): team (0 red, 1 blue), flight status (1 flying), energy
+// (0-6), battery (0-200), missiles (0-10). A first control packet with no sticks and no event is sent on connecting.
 public class RobotConnector : SerialConnector
 {
 	const byte	TYPE_CONTROL			= 0x10;
@@ -72,6 +76,11 @@ public class RobotConnector : SerialConnector
 	protected override void Connected()
 	{
 		ConnectOk = 0;
+		if (_eCurDroneType == EDroneType.DRONE_FIGHTER)
+		{
+			SerialWrite(0, 0, 0, 0, 0);
+			return;
+		}
 		LinkStateConnected = 0;
 		LinkStateDisconnect = 0;
 		Command(0xE0, 2);					// link broadcast mode: active
@@ -145,7 +154,10 @@ public class RobotConnector : SerialConnector
 		Send(TYPE_CONTROL, (byte)Stick(p_nRoll), (byte)Stick(p_nPitch), (byte)Stick(p_nYaw), (byte)Stick(p_nThrottle));
 	}
 
-	public void SerialWrite(int p_nRoll, int p_nPitch, int p_nYaw, int p_nThrottle, int p_nEvent) { }
+	public void SerialWrite(int p_nRoll, int p_nPitch, int p_nYaw, int p_nThrottle, int p_nEvent)
+	{
+		Send(TYPE_CONTROL, (byte)Stick(p_nRoll), (byte)Stick(p_nPitch), (byte)Stick(p_nYaw), (byte)Stick(p_nThrottle), (byte)p_nEvent);
+	}
 
 	public void TakeOff()
 	{
@@ -240,6 +252,19 @@ public class RobotConnector : SerialConnector
 
 	protected override void Parse(byte p_Type, byte[] p_Data)
 	{
+		if (_eCurDroneType == EDroneType.DRONE_FIGHTER)
+		{
+			if (p_Type != TYPE_STATE || p_Data.Length < 5)
+				return;
+			_nTeam = p_Data[0];
+			_nFlightStatus = p_Data[1];
+			_nEnergy = p_Data[2];
+			_nBattery = p_Data[3];
+			_nMissile = p_Data[4];
+			ConnectOk = 1;
+			return;
+		}
+
 		switch (p_Type)
 		{
 			case TYPE_LINKSTATE:
