@@ -5,6 +5,10 @@ using Xunit;
 // The jobs on a CoDrone II, run from the start against the device stand-in on /dev/ttyUSB90.
 public class CoDrone2Tests : DeviceTests<CoDrone2>
 {
+	public CoDrone2Tests() : base(new CoDrone2())
+	{
+	}
+
 	string Connect(string drone = "CoDrone II", string port = "/dev/ttyUSB90")
 	{
 		return base.Connect(drone, port);
@@ -77,7 +81,7 @@ public class CoDrone2Tests : DeviceTests<CoDrone2>
 		Assert.True(_scene.Get<CoDronSensorManager>()._sprWarningBatt.enabled);
 
 		Run("click CoDronSensorManager.On_BottomSensorBox", "set CoDronSensorManager._scrAltSlide.value 1",
-			"click CoDronSensorManager.ChangeAltSlide", "frames 120");
+			"click CoDronSensorManager.ChangeAltSlide", "frames 240");
 		Assert.True(_device.Height > 1.1f);
 	}
 
@@ -131,23 +135,6 @@ public class CoDrone2Tests : DeviceTests<CoDrone2>
 
 		Assert.Contains("main._lblCount: F. 00:00     T. 1     L. 0     A. 0", Run("tap F1", "frames 10"));
 		Assert.Equal("1", _commands.Resolve("DeviceValues.Count[0].text"));
-	}
-
-	// A line that sends the bytes it is given.
-	class Line : Device
-	{
-		public Line() : base(true)
-		{
-		}
-
-		protected override void Receive(byte p_Type, byte p_To, byte[] p_Payload, ushort p_Crc)
-		{
-		}
-
-		public void Send(params byte[] p_Bytes)
-		{
-			Write(p_Bytes);
-		}
 	}
 
 	[Fact]

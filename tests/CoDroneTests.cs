@@ -4,6 +4,10 @@ using Xunit;
 // The jobs on a CoDrone through its BLE link dongle, run from the start against the device stand-in.
 public class CoDroneTests : DeviceTests<CoDrone>
 {
+	public CoDroneTests() : base(new CoDrone())
+	{
+	}
+
 	// Picks "CoDrone", connects the dongle, waits out the scan and links the second drone found.
 	string Link()
 	{

@@ -3,7 +3,7 @@ using Xunit;
 // The jobs on a Drone Fighter ("Rokit Drone"), run from the start against the device stand-in.
 public class DroneFighterTests : DeviceTests<DroneFighter>
 {
-	public DroneFighterTests()
+	public DroneFighterTests() : base(new DroneFighter())
 	{
 		Connect("Rokit Drone");
 	}

@@ -34,8 +34,11 @@ public abstract class Device : IDisposable
 			case "codrone2":	return new CoDrone2();
 			case "codrone":		return new CoDrone();
 			case "dronefighter":	return new DroneFighter();
+			case "controller":	return new Controller(1);
+			case "controller2":	return new Controller(2);
+			case "rfmodule":	return new Controller(3);
 		}
-		throw new ArgumentException("modes: codrone2, codrone, dronefighter");
+		throw new ArgumentException("modes: codrone2, codrone, dronefighter, controller, controller2, rfmodule");
 	}
 
 	public void Start(string p_strPortName)
