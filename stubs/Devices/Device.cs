@@ -20,6 +20,7 @@ public abstract class Device : IDisposable
 	readonly List<byte>	_lstBuffer	= new List<byte>();
 	Process				_socat;
 	FileStream			_stream;
+	string[]			_strLinks;
 	bool				_bRunning;
 
 	protected Device(bool p_bAddressed)
@@ -44,8 +45,9 @@ public abstract class Device : IDisposable
 	public void Start(string p_strPortName)
 	{
 		string strEnd = "/tmp/devices" + p_strPortName.Replace('/', '_');
-		File.Delete(p_strPortName);
-		File.Delete(strEnd);
+		_strLinks = new[] { p_strPortName, strEnd };
+		foreach (string strLink in _strLinks)
+			File.Delete(strLink);
 		_socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + p_strPortName + " pty,raw,echo=0,link=" + strEnd) { UseShellExecute = false });
 		for (int i = 0; i < 100 && !(File.Exists(p_strPortName) && File.Exists(strEnd)); i++)
 			Thread.Sleep(20);
@@ -68,6 +70,8 @@ public abstract class Device : IDisposable
 		{
 		}
 		_stream.Dispose();
+		foreach (string strLink in _strLinks)
+			File.Delete(strLink);
 	}
 
 	void ReadLoop()

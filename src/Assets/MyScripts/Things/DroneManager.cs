@@ -15,7 +15,6 @@ public class DroneManager : MonoBehaviour
 
 	// Degrees of lean before the ball map counts the drone as leaning.
 	public int				_nLeanAngle		= 15;
-	int						_nWallEvent		= DeviceData.R_NONE;
 	main					_main;
 
 	void Awake()
@@ -29,12 +28,6 @@ public class DroneManager : MonoBehaviour
 		ValueDroneUI[(int)DeviceData.EDroneUI.COUNT_TAKE_OFF].value = p_Count.countTakeOff;
 		ValueDroneUI[(int)DeviceData.EDroneUI.COUNT_LANDING].value = p_Count.countLanding;
 		ValueDroneUI[(int)DeviceData.EDroneUI.COUNT_ACCIDENT].value = p_Count.countAccident;
-	}
-
-	// The button the drone or controller last reported, as DeviceData.R_1_ON … R_R_ON.
-	public void SetButton(int p_nWallEvent)
-	{
-		_nWallEvent = p_nWallEvent;
 	}
 
 	// Which way the first drone leans: roll left/right, pitch front (up) / back (down), the corners, or none.
@@ -59,9 +52,10 @@ public class DroneManager : MonoBehaviour
 		return DeviceData.L_NONE;
 	}
 
+	// None of the devices this program reads reports the wall buttons (R_1_ON … R_R_ON).
 	public int GetEventWallMiniGame()
 	{
-		return _nWallEvent;
+		return DeviceData.R_NONE;
 	}
 }
 
