@@ -110,38 +110,10 @@ public abstract class Device : IDisposable
 	// Each whole packet with a good CRC goes to Receive; anything else is skipped up to the next start code.
 	void Frames()
 	{
-		int nHeader = _bAddressed ? 4 : 2;
-		while (true)
-		{
-			int nStart = _lstBuffer.FindIndex(b => b == 0x0A);
-			if (nStart < 0 || nStart + 1 >= _lstBuffer.Count)
-			{
-				_lstBuffer.RemoveRange(0, nStart < 0 ? _lstBuffer.Count : nStart);
-				return;
-			}
-			_lstBuffer.RemoveRange(0, nStart);
-			if (_lstBuffer[1] != 0x55)
-			{
-				_lstBuffer.RemoveAt(0);
-				continue;
-			}
-			if (_lstBuffer.Count < nHeader + 4 || _lstBuffer.Count < nHeader + 4 + _lstBuffer[3])
-				return;
-
-			int nLength = _lstBuffer[3];
-			ushort crc = (ushort)(_lstBuffer[nHeader + 2 + nLength] | (_lstBuffer[nHeader + 3 + nLength] << 8));
-			if (crc != SerialConnector.Crc16(_lstBuffer, 2, nHeader + nLength))
-			{
-				Log.WriteLine("dropped a packet with a bad CRC");
-				_lstBuffer.RemoveRange(0, 2);
-				continue;
-			}
-			byte[] payload = _lstBuffer.GetRange(nHeader + 2, nLength).ToArray();
-			byte type = _lstBuffer[2];
-			byte to = _bAddressed ? _lstBuffer[5] : (byte)0;
-			_lstBuffer.RemoveRange(0, nHeader + 4 + nLength);
-			Receive(type, to, payload, crc);
-		}
+		byte[] header, payload;
+		ushort crc;
+		while (SerialConnector.TakePacket(_lstBuffer, _bAddressed ? 4 : 2, out header, out payload, out crc))
+			Receive(header[0], _bAddressed ? header[3] : (byte)0, payload, crc);
 	}
 
 	protected abstract void Receive(byte p_Type, byte p_To, byte[] p_Payload, ushort p_Crc);
@@ -168,17 +140,8 @@ public abstract class Device : IDisposable
 
 	protected void Send(byte p_Type, byte p_From, byte p_To, byte[] p_Payload)
 	{
-		List<byte> packet = new List<byte> { 0x0A, 0x55, p_Type, (byte)p_Payload.Length };
-		if (_bAddressed)
-		{
-			packet.Add(p_From);
-			packet.Add(p_To);
-		}
-		packet.AddRange(p_Payload);
-		ushort crc = SerialConnector.Crc16(packet, 2, packet.Count - 2);
-		packet.Add((byte)crc);
-		packet.Add((byte)(crc >> 8));
-		Write(packet.ToArray());
+		byte[] header = _bAddressed ? new[] { p_Type, (byte)p_Payload.Length, p_From, p_To } : new[] { p_Type, (byte)p_Payload.Length };
+		Write(SerialConnector.Frame(header, p_Payload));
 	}
 
 	protected void Write(byte[] p_Bytes)

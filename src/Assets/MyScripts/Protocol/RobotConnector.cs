@@ -109,17 +109,6 @@ public class RobotConnector : SerialConnector
 		Send(TYPE_COMMAND, (byte)p_nCommand, (byte)p_nOption);
 	}
 
-	static byte[] Shorts(params int[] p_nValues)
-	{
-		byte[] data = new byte[p_nValues.Length * 2];
-		for (int i = 0; i < p_nValues.Length; i++)
-		{
-			data[i * 2] = (byte)p_nValues[i];
-			data[i * 2 + 1] = (byte)(p_nValues[i] >> 8);
-		}
-		return data;
-	}
-
 	static sbyte Stick(int p_nValue)
 	{
 		return (sbyte)Mathf.Clamp(p_nValue, -100, 100);

@@ -88,8 +88,7 @@ public class RobotConnector2 : SerialConnector
 		if (Pressed(ref SpeedPressed))
 			Send(TYPE_COMMAND, COMMAND_CONTROLSPEED, (byte)_nSpeed);
 		if (Pressed(ref trimPressed))
-			Send(TYPE_TRIM, (byte)trimRoll, (byte)(trimRoll >> 8), (byte)trimPitch, (byte)(trimPitch >> 8),
-				(byte)trimYaw, (byte)(trimYaw >> 8), (byte)trimThrottle, (byte)(trimThrottle >> 8));
+			Send(TYPE_TRIM, Shorts(trimRoll, trimPitch, trimYaw, trimThrottle));
 		if (Pressed(ref lightSend))
 			Send(TYPE_LIGHTMODE, (byte)Light_Selmevia.Drone.Mode.Type.BodyHold, 0, 0, (byte)lightRed, (byte)lightGreen, (byte)lightBlue);
 		if (Pressed(ref Count))

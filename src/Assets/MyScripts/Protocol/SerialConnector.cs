@@ -125,8 +125,23 @@ public class SerialConnector : MonoBehaviour
 		}
 	}
 
-	// Sends 0A 55, the header (type, length and, in Drone 4 frames, from and to), the payload and its CRC16, low byte first.
+	// Sends 0A 55, the header (type, length and, in Drone 4 frames, from and to), the payload and its CRC16.
 	protected void Send(byte[] p_Header, byte[] p_Data)
+	{
+		Write(Frame(p_Header, p_Data));
+	}
+
+	// Hands each whole packet at the front of _lstReceive to Parse; p_nHeader is the header's size after 0A 55.
+	protected void Receive(int p_nHeader)
+	{
+		byte[] header, data;
+		ushort crc;
+		while (TakePacket(_lstReceive, p_nHeader, out header, out data, out crc))
+			Parse(header[0], data);
+	}
+
+	// 0A 55, the header, the payload and the CRC16 of header and payload, low byte first.
+	public static byte[] Frame(byte[] p_Header, byte[] p_Data)
 	{
 		List<byte> packet = new List<byte> { 0x0A, 0x55 };
 		packet.AddRange(p_Header);
@@ -134,38 +149,49 @@ public class SerialConnector : MonoBehaviour
 		ushort crc = Crc16(packet, 2, packet.Count - 2);
 		packet.Add((byte)crc);
 		packet.Add((byte)(crc >> 8));
-		Write(packet.ToArray());
+		return packet.ToArray();
 	}
 
-	// Takes each whole packet off the front of _lstReceive and hands it to Parse; p_nHeader is the header's size after
-	// 0A 55 (2, or 4 with from and to). A bad CRC drops the packet, a cut packet waits for the rest.
-	protected void Receive(int p_nHeader)
+	// Takes the next whole packet off the front of p_lstBuffer: its header (p_nHeader bytes after 0A 55: 2, or 4 with
+	// from and to), payload and CRC. Bytes before a start code and packets with a bad CRC are dropped; a packet cut
+	// short stays for the rest to arrive, and the answer is false.
+	public static bool TakePacket(List<byte> p_lstBuffer, int p_nHeader, out byte[] p_Header, out byte[] p_Data, out ushort p_Crc)
 	{
 		while (true)
 		{
 			int nStart = 0;
-			while (nStart + 1 < _lstReceive.Count && (_lstReceive[nStart] != 0x0A || _lstReceive[nStart + 1] != 0x55))
+			while (nStart + 1 < p_lstBuffer.Count && (p_lstBuffer[nStart] != 0x0A || p_lstBuffer[nStart + 1] != 0x55))
 				nStart++;
-			_lstReceive.RemoveRange(0, nStart);
+			p_lstBuffer.RemoveRange(0, nStart);
 
-			if (_lstReceive.Count < p_nHeader + 4 || _lstReceive.Count < _lstReceive[3] + p_nHeader + 4)
-				return;
+			p_Header = p_Data = null;
+			p_Crc = 0;
+			if (p_lstBuffer.Count < p_nHeader + 4 || p_lstBuffer.Count < p_lstBuffer[3] + p_nHeader + 4)
+				return false;
 
-			int nLength = _lstReceive[3];
-			byte[] data = _lstReceive.GetRange(p_nHeader + 2, nLength).ToArray();
-			ushort crc = (ushort)(_lstReceive[nLength + p_nHeader + 2] | (_lstReceive[nLength + p_nHeader + 3] << 8));
-
-			if (crc == Crc16(_lstReceive, 2, nLength + p_nHeader))
+			int nLength = p_lstBuffer[3];
+			p_Crc = (ushort)(p_lstBuffer[nLength + p_nHeader + 2] | (p_lstBuffer[nLength + p_nHeader + 3] << 8));
+			if (p_Crc == Crc16(p_lstBuffer, 2, nLength + p_nHeader))
 			{
-				byte type = _lstReceive[2];
-				_lstReceive.RemoveRange(0, nLength + p_nHeader + 4);
-				Parse(type, data);
+				p_Header = p_lstBuffer.GetRange(2, p_nHeader).ToArray();
+				p_Data = p_lstBuffer.GetRange(p_nHeader + 2, nLength).ToArray();
+				p_lstBuffer.RemoveRange(0, nLength + p_nHeader + 4);
+				return true;
 			}
-			else
-			{
-				_lstReceive.RemoveRange(0, 2);
-			}
+			p_lstBuffer.RemoveRange(0, 2);
 		}
+	}
+
+	// Signed values as little-endian 16-bit fields.
+	protected static byte[] Shorts(params int[] p_nValues)
+	{
+		byte[] data = new byte[p_nValues.Length * 2];
+		for (int i = 0; i < p_nValues.Length; i++)
+		{
+			data[i * 2] = (byte)p_nValues[i];
+			data[i * 2 + 1] = (byte)(p_nValues[i] >> 8);
+		}
+		return data;
 	}
 
 	protected virtual void Parse(byte p_Type, byte[] p_Data)
