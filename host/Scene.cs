@@ -23,6 +23,8 @@ public class Scene
 		Scene scene = new Scene();
 		scene.Create();
 		scene.Wire();
+		// The drone popup's items, as main.Change_Drone reads them.
+		scene.Main._UIDroneList.items.AddRange(new[] { "CoDrone II", "CoDrone MINI", "CoDrone DIY", "CoDrone", "CoDrone (BT)", "Rokit Drone" });
 		PlayerLoop.Load();
 		scene.Frame();
 		scene.Changes();
