@@ -25,9 +25,11 @@ public class CoDroneTests : DeviceTests<CoDrone>
 	}
 
 	[Fact]
-	public void Discovers_links_bookmarks_and_relinks_my_drone_when_the_link_drops()
+	public void Discovers_after_a_port_that_did_not_open_links_bookmarks_and_relinks_my_drone_when_the_link_drops()
 	{
 		PlayerPrefs.SetString("BookMark", "PETRONE 0000");
+		Connect("CoDrone", "/dev/ttyUSB98");
+		Assert.False(_scene.Main._RobotConnector[0]._opened);
 		string screen = Link() + Run("frames 300");
 		Assert.Contains("main._lblBLE_Name[1]: CODRONE 5C03", screen);
 		Assert.Contains("main._lblBLE_Distance[1]: -63", screen);

@@ -76,6 +76,7 @@ public class RobotConnector : SerialConnector
 	protected override void Connected()
 	{
 		ConnectOk = 0;
+		_bDiscovering = false;				// a scan not sent, or cut short by a disconnect, holds no more
 		if (_eCurDroneType == EDroneType.DRONE_FIGHTER)
 		{
 			SerialWrite(0, 0, 0, 0, 0);
