@@ -75,11 +75,16 @@ public class Scene
 			drone._SimulationConnect = connect;
 			drone._nDroneNumber = i + 1;
 			drone._trDrone = drone.transform;
-			drone._trUp = Child(drone.transform, "up", Vector3.up);
-			drone._trLeft = Child(drone.transform, "left", Vector3.left);
-			drone._trForward = Child(drone.transform, "forward", Vector3.forward);
+			// The markers stand 1/300 of a unit off, the scale absolute mode's pushes have (Each_SimDrone.FixedUpdate_AddForce);
+			// RC mode pushes a right stick along _trLeft, as absolute mode pushes it along +x.
+			drone._trUp = Child(drone.transform, "up", Vector3.up / 300f);
+			drone._trLeft = Child(drone.transform, "left", Vector3.right / 300f);
+			drone._trForward = Child(drone.transform, "forward", Vector3.forward / 300f);
 			drone._rbDrone = drone.gameObject.AddComponent<Rigidbody>();
 			drone._rbDrone.useGravity = false;
+			drone._rbDrone.mass = 1f / 300f;
+			drone._rbDrone.inertiaTensor = Vector3.one * 1.5e-4f;		// a full A or D turns it about 30 degrees a second
+			drone._rbDrone.drag = drone._rbDrone.angularDrag = (10 - 6) * 2 + 2;	// in flight at SimulationManager's start _nDrag 6
 			_simDrones.Add(drone);
 			typeof(main).GetField("_RobotConnectorBoard_" + (i + 1)).SetValue(Main, board);
 			typeof(SimulationManager).GetField("_SimulationConnect_" + (i + 1)).SetValue(sim, connect);
@@ -87,6 +92,10 @@ public class Scene
 		}
 		sim._RobotConnectorBoard = Main._RobotConnectorBoard_1;
 		sim._Each_SimDrone1.gameObject.AddComponent<DroneCollision>();
+		// Game 3: shots leave drone 1's muzzle; black balls leave a point at the arena's edge, the launcher turning at its middle.
+		sim._trBulletFire = Child(sim._Each_SimDrone1.transform, "muzzle", Vector3.forward * 10);
+		sim._trBallLuncher = Child(sim.transform, "ball launcher", new Vector3(0, 0, 500));
+		sim._trFirePoint = Child(sim._trBallLuncher, "fire point", new Vector3(0, 0, 490));
 		sim._ballLookAt = Add<BallLookAt>("BallLookAt");
 		sim._trAutoPositionBall = sim._ballLookAt.transform;
 

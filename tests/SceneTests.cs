@@ -67,15 +67,46 @@ public class SceneTests
 	}
 
 	[Fact]
-	public void Game3_scores_when_a_bullet_meets_a_black_ball()
+	public void Simulator_arrows_move_the_drone_alike_in_RC_and_absolute_mode_and_D_turns_it()
+	{
+		Transform drone = _scene.Get<SimulationManager>()._Each_SimDrone1.transform;
+		Run("click main.Start_Sim");
+		Run("tap LeftShift");
+		Run("frames 180");
+		float[] moved = new float[2];
+		for (int mode = 0; mode < 2; mode++)
+		{
+			float x = drone.localPosition.x;
+			Run("press RightArrow");
+			Run("frames 30");
+			Run("release RightArrow");
+			Run("frames 60");
+			moved[mode] = drone.localPosition.x - x;
+			Run("click SimulationManager.Change_RCMode");
+		}
+		Run("press D");
+		Run("frames 60");
+
+		Assert.True(moved[0] > 50);
+		Assert.Equal(moved[0], moved[1], 0);
+		Assert.InRange(drone.localEulerAngles.y, 10f, 90f);
+	}
+
+	[Fact]
+	public void Game3_fires_from_drone_1_and_scores_when_a_bullet_meets_a_black_ball()
 	{
 		SimulationManager sim = _scene.Get<SimulationManager>();
+		sim._Each_SimDrone1.transform.position = new Vector3(100, 200, 300);
 		sim._nCurBullet = 10;
+		sim._nGame3Step = 1;
 		for (int i = 0; i < 12; i++)
 			sim.UpdateShot();
 		sim.SpawnBlackBall();
+		Run("frames 1");
 		Bullet bullet = Object.FindObjectOfType<Bullet>();
 		BlackBall ball = Object.FindObjectOfType<BlackBall>();
+		Assert.True(Vector3.Distance(bullet.transform.position, sim._Each_SimDrone1.transform.position) < 30);
+		Assert.NotNull(ball);
 
 		PlayerLoop.Touch(bullet.gameObject, ball.gameObject, "OnTriggerEnter");
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (host program, not rebuilt): a rigid body that integrates forces and drag; contacts come from the host.
+// Stand-in for the Unity engine (host program, not rebuilt): a rigid body that integrates forces, torques (by its inertia) and drag; contacts come from the host.
 namespace UnityEngine
 {
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
@@ -11,6 +11,8 @@ namespace UnityEngine
 		public float mass = 1f;
 		public float drag;
 		public float angularDrag = 0.05f;
+		public float maxAngularVelocity = 7f;
+		public Vector3 inertiaTensor = Vector3.one;		// Unity works it out from the colliders; the scene sets it here
 		public bool useGravity;
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
@@ -23,7 +25,12 @@ namespace UnityEngine
 				_force += mode == ForceMode.Force ? force / mass : force;
 		}
 
-		public void AddTorque(Vector3 torque, ForceMode mode) { _torque += torque / mass; }
+		// Divided by the inertia about the body's own axes, as Unity does.
+		public void AddTorque(Vector3 torque, ForceMode mode)
+		{
+			Vector3 local = Quaternion.Inverse(transform.rotation) * torque;
+			_torque += transform.rotation * new Vector3(local.x / inertiaTensor.x, local.y / inertiaTensor.y, local.z / inertiaTensor.z);
+		}
 
 		// One fixed step: forces to velocity, drag as Unity applies it, velocity to the transform.
 		internal void Step(float dt)
@@ -32,6 +39,8 @@ namespace UnityEngine
 			angularVelocity += _torque * dt;
 			velocity *= Mathf.Clamp01(1f - drag * dt);
 			angularVelocity *= Mathf.Clamp01(1f - angularDrag * dt);
+			if (angularVelocity.magnitude > maxAngularVelocity)
+				angularVelocity = angularVelocity.normalized * maxAngularVelocity;
 			_force = Vector3.zero;
 			_torque = Vector3.zero;
 			transform.position += velocity * dt;
