@@ -86,6 +86,7 @@ public class SceneTests
 		}
 		Run("press D");
 		Run("frames 60");
+		Run("release D");
 
 		Assert.True(moved[0] > 50);
 		Assert.Equal(moved[0], moved[1], 0);
