@@ -56,7 +56,7 @@ public class CoDrone : Device
 		else if (p_Type == 0x35 && p_Payload.Length == 8 && Linked >= 0)
 		{
 			for (int i = 0; i < 4; i++)
-				Trim[i] = S16(p_Payload, i * 2);
+				Trim[i] = (short)SerialConnector.S16(p_Payload, i);
 			Log.WriteLine("trim: roll {0} pitch {1} yaw {2} throttle {3}", Trim[0], Trim[1], Trim[2], Trim[3]);
 		}
 		else if (p_Type == 0x25 && p_Payload.Length == 10 && Linked >= 0)

@@ -65,7 +65,7 @@ public class CoDrone2 : Device
 		else if (p_Type == 0x52 && p_Payload.Length == 8)
 		{
 			for (int i = 0; i < 4; i++)
-				Trim[i] = S16(p_Payload, i * 2);
+				Trim[i] = (short)SerialConnector.S16(p_Payload, i);
 			Log.WriteLine("trim: roll {0} pitch {1} yaw {2} throttle {3}", Trim[0], Trim[1], Trim[2], Trim[3]);
 		}
 		else if (p_Type == 0x21 && p_Payload.Length == 6)

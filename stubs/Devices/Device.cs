@@ -169,7 +169,7 @@ public abstract class Device : IDisposable
 			Log.WriteLine("control: roll {0} pitch {1} yaw {2} throttle {3}", p_Sticks[0], p_Sticks[1], p_Sticks[2], p_Sticks[3]);
 	}
 
-	// Little-endian payload writing and reading.
+	// Little-endian payload writing; SerialConnector.S16 reads a 16-bit field.
 	protected static void Put(List<byte> p_lst, long p_nValue, int p_nSize)
 	{
 		for (int i = 0; i < p_nSize; i++)
@@ -179,10 +179,4 @@ public abstract class Device : IDisposable
 	protected static void Put(List<byte> p_lst, float p_fValue)
 	{
 		p_lst.AddRange(BitConverter.GetBytes(p_fValue));
-	}
-
-	protected static short S16(byte[] p_Data, int p_nOffset)
-	{
-		return (short)(p_Data[p_nOffset] | (p_Data[p_nOffset + 1] << 8));
-	}
-}
+	}}

@@ -230,11 +230,6 @@ public class RobotConnector : SerialConnector
 		_bMiniGame = false;
 	}
 
-	static int S16(byte[] p_Data, int p_nIndex)
-	{
-		return (short)(p_Data[p_nIndex * 2] | (p_Data[p_nIndex * 2 + 1] << 8));
-	}
-
 	static int S32(byte[] p_Data, int p_nIndex)
 	{
 		return p_Data[p_nIndex * 4] | (p_Data[p_nIndex * 4 + 1] << 8) | (p_Data[p_nIndex * 4 + 2] << 16) | (p_Data[p_nIndex * 4 + 3] << 24);

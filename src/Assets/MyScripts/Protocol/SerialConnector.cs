@@ -194,6 +194,12 @@ public class SerialConnector : MonoBehaviour
 		return data;
 	}
 
+	// The p_nIndex-th little-endian signed 16-bit field of a payload.
+	public static int S16(byte[] p_Data, int p_nIndex)
+	{
+		return (short)(p_Data[p_nIndex * 2] | (p_Data[p_nIndex * 2 + 1] << 8));
+	}
+
 	protected virtual void Parse(byte p_Type, byte[] p_Data)
 	{
 	}
