@@ -105,6 +105,7 @@ public class Scene
 		Get<MiniGameManager>()._RobotConnector = Main._RobotConnector[0];
 		Get<MiniGameManager>()._RobotConnector2 = Main._RobotConnector2[0];
 		Get<MiniMapEvent>().gameObject.AddComponent<UnityEngine.UI.Image>();
+		Get<DeviceValues>().miniMaps = new Sprite[4];		// the maps a click on the mini-map shows (blank)
 		foreach (string name in new[] { "Language", "Language.Sim", "Language.Game" })
 			Add<Each_Language>(name);
 		foreach (Type col in new[] { typeof(MiniGame_BarCol), typeof(MiniGame_CubeCol), typeof(MiniGame_CarCol) })

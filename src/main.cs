@@ -3866,7 +3866,7 @@ public class main : MonoBehaviour
                     return;
                 }
             }
-            else if (_RobotConnector2[0]._opened && _eCurDroneType[0] == EDroneType.CODRONE2) //CoDrone Pro CoDrone
+            else if (_RobotConnector2[i]._opened && _eCurDroneType[i] == EDroneType.CODRONE2) //CoDrone Pro CoDrone
             {
                 if (_GroupControlManager._bIsTwinControl)
                 {

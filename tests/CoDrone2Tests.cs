@@ -118,6 +118,28 @@ public class CoDrone2Tests : DeviceTests<CoDrone2>
 	}
 
 	[Fact]
+	public void Group_control_flies_a_drone_in_slot_2_after_slot_1_turns_to_another_type()
+	{
+		using (CoDrone2 first = new CoDrone2 { Log = TextWriter.Null })
+		{
+			first.Start("/dev/ttyUSB91");
+			Connect(port: "/dev/ttyUSB91");
+			Run("tap F12");
+			foreach (string key in new[] { "Up", "Down", "Left", "Right", "Up", "Up", "Up", "Left", "Right", "Left", "Right", "Down" })
+				Run("tap " + key + "Arrow");
+			Run("click main.Disconnect_Port", "frames 20", "set main._UIDroneList.value \"Rokit Drone\"", "click main.Change_Drone");
+			Run("click GroupControlManager.Select_ConnectDron_2");
+			Connect();
+			Run("click GroupControlManager.Toggle_Drone_2", "press W", "frames 30");
+			sbyte throttle = _device.Sticks[3];
+			Run("release W");
+
+			Assert.True(_scene.Get<GroupControlManager>()._bIsGroupControl);
+			Assert.True(throttle > 0);
+		}
+	}
+
+	[Fact]
 	public void Ball_game_follows_the_drones_attitude()
 	{
 		Connect();

@@ -19,6 +19,40 @@ public class InfoScreenTests
 		Assert.Equal(expected, DroneManager.Instance.GetEventBallMiniGame());
 	}
 
+	void Lean(int roll, int frames)
+	{
+		_scene.Main._RobotConnector[0].AngleRoll = roll;
+		for (int i = 0; i < frames; i++)
+			_scene.Frame();
+	}
+
+	[Fact]
+	public void Ball_map_bars_light_the_way_the_drone_leans_and_fade_when_it_levels()
+	{
+		MiniMapEvent map = _scene.Get<MiniMapEvent>();
+		Lean(-30, 2);
+		Lean(0, 40);
+		Assert.InRange(map.RollBar[2].color.a, 0f, 0.5f);
+		Lean(30, 2);
+		Assert.InRange(map.RollBar[18].color.a, 0.5f, 0.99f);
+		Lean(0, 40);
+		Assert.InRange(map.PitchBar[5].color.a, 0f, 0.5f);
+	}
+
+	[Fact]
+	public void A_clicked_mini_map_stays_shown_until_clicked_again()
+	{
+		DeviceValues values = _scene.Get<DeviceValues>();
+		_scene.Get<MainMenuUI>().session = 2;
+		UIEventListener.Get(values.miniMap.gameObject).OnClick();
+		_scene.Frame();
+		Assert.Same(values.miniMaps[2], values.miniMap.overrideSprite);
+
+		UIEventListener.Get(values.miniMap.gameObject).OnClick();
+		_scene.Frame();
+		Assert.EndsWith("TEXTURE_UI_ABOUTPETRONE_2", values.miniMap.overrideSprite.name);
+	}
+
 	[Fact]
 	public void Counts_reported_by_the_drone_are_shown()
 	{

@@ -67,6 +67,17 @@ public class ProgramTests
 	}
 
 	[Fact]
+	public void A_reset_yaw_cell_changed_to_a_move_shows_the_moves_caption()
+	{
+		_program.Set_CellData(80, EMove.RESET_YAW, true);
+		Run("click ProgramManager._lstCell[0].SelectMark");
+		Run("click ProgramManager.SetMoveArrow_Up");
+
+		Assert.True(_program._lstCell[0]._sprCN_ArrowName.enabled);
+		Assert.False(_program._lstCell[0]._sprCN_ResetYaw.enabled);
+	}
+
+	[Fact]
 	public void Program_saved_to_a_file_loads_back_the_same_cells()
 	{
 		string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");

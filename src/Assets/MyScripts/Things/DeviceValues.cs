@@ -119,15 +119,18 @@ public class DeviceValues : MonoBehaviour
                 break;
             case 2:
                 sprite = Resources.Load<Sprite>("Textures_Renewal/UI_ABOUTPETRONE/TEXTURE_UI_ABOUTPETRONE_2");
-                miniMap.overrideSprite = sprite;
+                if (isMapOpen == false)
+                    miniMap.overrideSprite = sprite;
                 break;
             case 3:
                 sprite = Resources.Load<Sprite>("Textures_Renewal/UI_ABOUTPETRONE/TEXTURE_UI_ABOUTPETRONE_1");
-                miniMap.overrideSprite = sprite;
+                if (isMapOpen == false)
+                    miniMap.overrideSprite = sprite;
                 break;
             case 4:
                 sprite = Resources.Load<Sprite>("Textures_Renewal/UI_ABOUTPETRONE/TEXTURE_UI_ABOUTPETRONE_5");
-                miniMap.overrideSprite = sprite;
+                if (isMapOpen == false)
+                    miniMap.overrideSprite = sprite;
                 break;
         }
         Count[0].text = DroneManager.Instance.ValueDroneUI[(int)DeviceData.EDroneUI.COUNT_TAKE_OFF].value.ToString();

@@ -97,15 +97,11 @@ public class MiniMapEvent : MonoBehaviour {
                     }
                     break;
                 case DeviceData.L_NONE:
-                    if(stage.transform.position.x != 0)
-                        isBrollUping = true;
-                    if (stage.transform.position.x != 0)
-                        isBrollDowning = true;
+                    isBrollUping = stage.transform.position.x != 0;
+                    isBrollDowning = stage.transform.position.x != 0;
 
-                    if (stage.transform.position.z != 0)
-                        isBpitchUping = true;
-                    if (stage.transform.position.z != 0)
-                        isBpitchDowning = true;
+                    isBpitchUping = stage.transform.position.z != 0;
+                    isBpitchDowning = stage.transform.position.z != 0;
                     break;
             }
             switch (DroneManager.Instance.GetEventWallMiniGame())
@@ -324,7 +320,7 @@ public class MiniMapEvent : MonoBehaviour {
 
         if (isBrollUping == false)
         {
-            for (float i = PlayerPrefs.GetFloat("MINM"); i > 0; i -= 25f / 255f)
+            for (float i = barMaxAlpha; i > 0; i -= 25f / 255f)
             {
 
                 RollBar[rollBarNum].GetComponent<Image>().color = new Color(barOriginalColor.r, barOriginalColor.g, barOriginalColor.b, i);
@@ -334,7 +330,7 @@ public class MiniMapEvent : MonoBehaviour {
 
         if (isBpitchUping == false)
         {
-            for (float i = PlayerPrefs.GetFloat("MINM"); i > 0; i -= 25f / 255f)
+            for (float i = barMaxAlpha; i > 0; i -= 25f / 255f)
             {
 
                 PitchBar[pitchBarNum].GetComponent<Image>().color = new Color(barOriginalColor.r, barOriginalColor.g, barOriginalColor.b, i);
@@ -365,7 +361,7 @@ public class MiniMapEvent : MonoBehaviour {
         
         if (isBpitchDowning == false)
         {
-            for (float i = PlayerPrefs.GetFloat("MAXM") + 80f; i > 0; i -= 25f / 255f)
+            for (float i = barMaxAlpha; i > 0; i -= 25f / 255f)
             {
 
                 PitchBar[pitchBarNum].GetComponent<Image>().color = new Color(barOriginalColor.r, barOriginalColor.g, barOriginalColor.b, i);
