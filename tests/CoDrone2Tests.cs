@@ -14,6 +14,14 @@ public class CoDrone2Tests : DeviceTests<CoDrone2>
 		return base.Connect(drone, port);
 	}
 
+	// F12, then a mode's code on the arrow keys.
+	void Code(params string[] p_Arrows)
+	{
+		Run("tap F12");
+		foreach (string arrow in p_Arrows)
+			Run("tap " + arrow + "Arrow");
+	}
+
 	[Fact]
 	public void Connects_on_the_stand_ins_port_fails_on_one_that_does_not_open_and_disconnects()
 	{
@@ -102,9 +110,7 @@ public class CoDrone2Tests : DeviceTests<CoDrone2>
 		{
 			second.Start("/dev/ttyUSB91");
 			Connect();
-			Run("tap F12");
-			foreach (string key in new[] { "Up", "Down", "Left", "Right", "Left", "Up", "Left", "Up", "Right", "Right", "Right", "Down" })
-				Run("tap " + key + "Arrow");
+			Code("Up", "Down", "Left", "Right", "Left", "Up", "Left", "Up", "Right", "Right", "Right", "Down");
 			Run("frames 2", "click GroupControlManager.Select_ConnectDron_2_Twin");
 			Connect(port: "/dev/ttyUSB91");
 
@@ -124,9 +130,7 @@ public class CoDrone2Tests : DeviceTests<CoDrone2>
 		{
 			first.Start("/dev/ttyUSB91");
 			Connect(port: "/dev/ttyUSB91");
-			Run("tap F12");
-			foreach (string key in new[] { "Up", "Down", "Left", "Right", "Up", "Up", "Up", "Left", "Right", "Left", "Right", "Down" })
-				Run("tap " + key + "Arrow");
+			Code("Up", "Down", "Left", "Right", "Up", "Up", "Up", "Left", "Right", "Left", "Right", "Down");
 			Run("click main.Disconnect_Port", "frames 20", "set main._UIDroneList.value \"Rokit Drone\"", "click main.Change_Drone");
 			Run("click GroupControlManager.Select_ConnectDron_2");
 			Connect();
