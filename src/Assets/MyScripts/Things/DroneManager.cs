@@ -1,9 +1,5 @@
 using UnityEngine;
 
-namespace NetProtocol
-{
-}
-
 // The scene's one holder of drone values for the info screens (DeviceValues, MiniMapEvent).
 public class DroneManager : MonoBehaviour
 {

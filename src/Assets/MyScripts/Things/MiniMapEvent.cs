@@ -1,4 +1,3 @@
-using NetProtocol;
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
