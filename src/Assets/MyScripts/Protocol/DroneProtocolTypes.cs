@@ -175,7 +175,7 @@ namespace Controls
     }
 }
 
-namespace Direction_Selmevia
+namespace Direction
 {
     internal enum Type
     {
@@ -329,7 +329,7 @@ namespace Joystick.Event
     }
 }
 
-namespace Light_Selmevia
+namespace Light
 {
     public struct Color
     {
@@ -339,7 +339,7 @@ namespace Light_Selmevia
     }
 }
 
-namespace Light_Selmevia.Controller.Flags
+namespace Light.Controller.Flags
 {
     internal enum Type
     {
@@ -350,7 +350,7 @@ namespace Light_Selmevia.Controller.Flags
     }
 }
 
-namespace Light_Selmevia.Controller.Mode
+namespace Light.Controller.Mode
 {
     internal enum Type
     {
@@ -365,7 +365,7 @@ namespace Light_Selmevia.Controller.Mode
     }
 }
 
-namespace Light_Selmevia.Drone.Flags
+namespace Light.Drone.Flags
 {
     internal enum Type
     {
@@ -382,7 +382,7 @@ namespace Light_Selmevia.Drone.Flags
     }
 }
 
-namespace Light_Selmevia.Drone.Mode
+namespace Light.Drone.Mode
 {
     internal enum Type
     {

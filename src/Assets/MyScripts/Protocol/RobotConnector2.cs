@@ -90,7 +90,7 @@ public class RobotConnector2 : SerialConnector
 		if (Pressed(ref trimPressed))
 			Send(TYPE_TRIM, Shorts(trimRoll, trimPitch, trimYaw, trimThrottle));
 		if (Pressed(ref lightSend))
-			Send(TYPE_LIGHTMODE, (byte)Light_Selmevia.Drone.Mode.Type.BodyHold, 0, 0, (byte)lightRed, (byte)lightGreen, (byte)lightBlue);
+			Send(TYPE_LIGHTMODE, (byte)Light.Drone.Mode.Type.BodyHold, 0, 0, (byte)lightRed, (byte)lightGreen, (byte)lightBlue);
 		if (Pressed(ref Count))
 			Send(TYPE_REQUEST, TYPE_COUNT);
 
