@@ -622,11 +622,11 @@ public class main : MonoBehaviour
         float fBattery = 0;
         if (_eCurDroneType[0] == EDroneType.DRONE_FIGHTER)
         {
-            fBattery = ((float)_RobotConnector[0]._nBattery / 200.00f);
+            fBattery = _RobotConnector[0]._nBattery / 200.00f;
         }
         else if (_eCurDroneType[0] == EDroneType.CODRONE)
         {
-            fBattery = ((float)_RobotConnector[0].State.battery / 100.00f);
+            fBattery = _RobotConnector[0].State.battery / 100.00f;
             if (fBattery >= 0.4f)
             {
                 if (_CoDronSensorManager._sprWarningBatt.enabled)
@@ -644,7 +644,7 @@ public class main : MonoBehaviour
         }
         else if (_eCurDroneType[0] == EDroneType.CODRONE2)
         {
-            fBattery = ((float)_RobotConnector2[0].state.battery / 100.00f);
+            fBattery = _RobotConnector2[0].state.battery / 100.00f;
             if (fBattery >= 0.4f)
             {
                 if (_CoDronSensorManager._sprWarningBatt.enabled)
@@ -688,15 +688,15 @@ public class main : MonoBehaviour
         {
             if (_eCurDroneType[i] == EDroneType.DRONE_FIGHTER)
             {
-                fBattery = ((float)_RobotConnector[i]._nBattery / 200.00f);
+                fBattery = _RobotConnector[i]._nBattery / 200.00f;
             }
             else if (_eCurDroneType[i] == EDroneType.CODRONE)
             {
-                fBattery = ((float)_RobotConnector[i].State.battery / 100.00f);
+                fBattery = _RobotConnector[i].State.battery / 100.00f;
             }
             else if (_eCurDroneType[i] == EDroneType.CODRONE2)
             {
-                fBattery = ((float)_RobotConnector2[i].state.battery / 100.00f);
+                fBattery = _RobotConnector2[i].state.battery / 100.00f;
             }
             if (fBattery > 1.0f)
             {
@@ -713,15 +713,15 @@ public class main : MonoBehaviour
         {
             if (_eCurDroneType[i] == EDroneType.DRONE_FIGHTER)
             {
-                fBattery = ((float)_RobotConnector[i]._nBattery / 200.00f);
+                fBattery = _RobotConnector[i]._nBattery / 200.00f;
             }
             else if (_eCurDroneType[i] == EDroneType.CODRONE)
             {
-                fBattery = ((float)_RobotConnector[i].State.battery / 100.00f);
+                fBattery = _RobotConnector[i].State.battery / 100.00f;
             }
             else if (_eCurDroneType[i] == EDroneType.CODRONE2)
             {
-                fBattery = ((float)_RobotConnector2[i].state.battery / 100.00f);
+                fBattery = _RobotConnector2[i].state.battery / 100.00f;
             }
             if (fBattery > 1.0f)
             {
@@ -3803,8 +3803,8 @@ public class main : MonoBehaviour
             {
                 if (_GroupControlManager._bIsTwinControl)
                 {
-                    _RobotConnector[0].SerialWrite((int)Mathf.Round(_fControl_L_X * 2), (int)Mathf.Round(_fControl_L_Y * 2), (int)nResultTurn * 2, (int)nResultUpDn * 2, p_Event); //0번 손코절
-                    _RobotConnector[1].SerialWrite((int)Mathf.Round(_fControl_R_X * 2), (int)Mathf.Round(_fControl_R_Y * 2), (int)nResultTwinLR * 2, (int)nResultTwinUpDn * 2, p_Event); //1번 손코절
+                    _RobotConnector[0].SerialWrite((int)Mathf.Round(_fControl_L_X * 2), (int)Mathf.Round(_fControl_L_Y * 2), nResultTurn * 2, nResultUpDn * 2, p_Event); //0번 손코절
+                    _RobotConnector[1].SerialWrite((int)Mathf.Round(_fControl_R_X * 2), (int)Mathf.Round(_fControl_R_Y * 2), nResultTwinLR * 2, nResultTwinUpDn * 2, p_Event); //1번 손코절
                     return;
                 }
                 if (_GroupControlManager._bIsGroupControl)
@@ -3824,8 +3824,8 @@ public class main : MonoBehaviour
             {
                 if (_GroupControlManager._bIsTwinControl)
                 {
-                    _RobotConnector[0].SerialWriteBle((int)Mathf.Round(_fControl_L_X * 2), (int)Mathf.Round(_fControl_L_Y * 2), (int)nResultTurn * 2, (int)nResultUpDn * 2); //0번 손코절
-                    _RobotConnector[1].SerialWriteBle((int)Mathf.Round(_fControl_R_X * 2), (int)Mathf.Round(_fControl_R_Y * 2), (int)nResultTwinLR * 2, (int)nResultTwinUpDn * 2); //1번 손코절
+                    _RobotConnector[0].SerialWriteBle((int)Mathf.Round(_fControl_L_X * 2), (int)Mathf.Round(_fControl_L_Y * 2), nResultTurn * 2, nResultUpDn * 2); //0번 손코절
+                    _RobotConnector[1].SerialWriteBle((int)Mathf.Round(_fControl_R_X * 2), (int)Mathf.Round(_fControl_R_Y * 2), nResultTwinLR * 2, nResultTwinUpDn * 2); //1번 손코절
                     return;
                 }
                 if (_GroupControlManager._bIsGroupControl)

@@ -103,9 +103,9 @@ public class DeviceValues : MonoBehaviour
     private void Update()
     {
         if (_percentUpdate.value > 0 && _modeUpdate.value == 3)
-            DroneManager.Instance.ValueDroneImage[0].value = (uint)Mathf.Lerp(DroneManager.Instance.ValueDroneImage[0].value, DroneManager.Instance.ValueDroneImage[0].value = (uint)DeviceData.EDroneImage.UPDATE, 0.125f);
+            DroneManager.Instance.ValueDroneImage[0].value = (uint)Mathf.Lerp(DroneManager.Instance.ValueDroneImage[0].value, (uint)DeviceData.EDroneImage.UPDATE, 0.125f);
         else
-            DroneManager.Instance.ValueDroneImage[0].value = (uint)Mathf.Lerp(DroneManager.Instance.ValueDroneImage[0].value, DroneManager.Instance.ValueDroneImage[0].value = (uint)DeviceData.EDroneImage.BASE, 0.125f);
+            DroneManager.Instance.ValueDroneImage[0].value = (uint)Mathf.Lerp(DroneManager.Instance.ValueDroneImage[0].value, (uint)DeviceData.EDroneImage.BASE, 0.125f);
         switch (FindObjectOfType<MainMenuUI>().session)
         {
             case 0:

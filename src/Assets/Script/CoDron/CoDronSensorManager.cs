@@ -444,7 +444,7 @@ public class CoDronSensorManager : MonoBehaviour
 			foreach( int f in _nRangeBottom )
 				_nTotalRangeBottom = _nTotalRangeBottom + f;
 			
-			_nTotalRangeBottom	= (int)Mathf.Round( (float)_nTotalRangeBottom/(float)_nRangeBottom.Length );
+			_nTotalRangeBottom	= (int)Mathf.Round( (float)_nTotalRangeBottom/_nRangeBottom.Length );
 			_nRangeBottomCount	= _nRangeBottomCount + 1;
 			if( _nRangeBottomCount >= 40 )
 				_nRangeBottomCount = 0;
@@ -502,7 +502,7 @@ public class CoDronSensorManager : MonoBehaviour
 			foreach( int f in _nRangeBottom )
 				_nTotalRangeBottom = _nTotalRangeBottom + f;
 			
-			_nTotalRangeBottom	= (int)Mathf.Round( (float)_nTotalRangeBottom/(float)_nRangeBottom.Length );
+			_nTotalRangeBottom	= (int)Mathf.Round( (float)_nTotalRangeBottom/_nRangeBottom.Length );
 			_nRangeBottomCount	= _nRangeBottomCount + 1;
 			if( _nRangeBottomCount >= 40 )
 				_nRangeBottomCount = 0;

@@ -315,7 +315,7 @@ public class ProgramManager : MonoBehaviour {
 		
 		_bIsProgramPlay = true;
 		_nPlayCellNumber = 1;
-		_fPlayTimeCheck = (float)_lstCell[_nPlayCellNumber - 1]._nTime;
+		_fPlayTimeCheck = _lstCell[_nPlayCellNumber - 1]._nTime;
 		_fCurPlayTime = 0;
 		
 		_spr_Play.enabled = true;
@@ -337,7 +337,7 @@ public class ProgramManager : MonoBehaviour {
 		
 		foreach(Each_Cell Cur in _lstCell)
 		{
-			_fTotalTime += (float)Cur._nTime * 0.01f;
+			_fTotalTime += Cur._nTime * 0.01f;
 		}
 				
 		if(_fTotalTime <= 0) _fTotalTime = 0.000001f;
@@ -464,7 +464,7 @@ public class ProgramManager : MonoBehaviour {
 				_nPlayCellNumber++;
 				
 				if(_lstCell.Count > _nPlayCellNumber - 1)
-					_fPlayTimeCheck = (float)_lstCell[_nPlayCellNumber - 1]._nTime;
+					_fPlayTimeCheck = _lstCell[_nPlayCellNumber - 1]._nTime;
 				
 				_fCurPlayTime = 0;				
 			}

@@ -153,15 +153,15 @@ public class MiniGameManager : MonoBehaviour
 
         if (_main._eCurDroneType[0] == EDroneType.CODRONE2)
         {
-            _trWheelFL.localEulerAngles = new Vector3(0f, (float)_RobotConnector2.motion.accY * 0.5f, 90f);
-            _trWheelFR.localEulerAngles = new Vector3(0f, (float)_RobotConnector2.motion.accY * 0.5f, 90f);
-            _fCarRotate += (float)_RobotConnector2.motion.accY * Time.deltaTime * 1f;
+            _trWheelFL.localEulerAngles = new Vector3(0f, _RobotConnector2.motion.accY * 0.5f, 90f);
+            _trWheelFR.localEulerAngles = new Vector3(0f, _RobotConnector2.motion.accY * 0.5f, 90f);
+            _fCarRotate += _RobotConnector2.motion.accY * Time.deltaTime * 1f;
         }
         else
         {
-            _trWheelFL.localEulerAngles = new Vector3(0f, (float)_RobotConnector.AccX * 0.03f, 90f);
-            _trWheelFR.localEulerAngles = new Vector3(0f, (float)_RobotConnector.AccX * 0.03f, 90f);
-            _fCarRotate += ((float)_RobotConnector.AccX*Time.deltaTime * 0.07f);
+            _trWheelFL.localEulerAngles = new Vector3(0f, _RobotConnector.AccX * 0.03f, 90f);
+            _trWheelFR.localEulerAngles = new Vector3(0f, _RobotConnector.AccX * 0.03f, 90f);
+            _fCarRotate += (_RobotConnector.AccX*Time.deltaTime * 0.07f);
         }
 
         
