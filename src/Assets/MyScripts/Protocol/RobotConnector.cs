@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 // The link to a CoDrone (Petrone) through the BLE link dongle, and to a Drone Fighter, on a serial port.
@@ -13,22 +12,22 @@ using UnityEngine;
 // (0-6), battery (0-200), missiles (0-10). A first control packet with no sticks and no event is sent on connecting.
 public class RobotConnector : SerialConnector
 {
-	const byte	TYPE_CONTROL			= 0x10;
-	const byte	TYPE_COMMAND			= 0x11;
-	const byte	TYPE_LEDMODECOLOR2		= 0x25;
-	const byte	TYPE_STATE				= 0x31;
-	const byte	TYPE_ATTITUDE			= 0x32;
-	const byte	TYPE_TRIMFLIGHT			= 0x35;
-	const byte	TYPE_IMURAWANDANGLE		= 0x50;
-	const byte	TYPE_PRESSURE			= 0x51;
-	const byte	TYPE_IMAGEFLOW			= 0x52;
-	const byte	TYPE_MOTOR				= 0x55;
+	const byte	TYPE_CONTROL			= (byte)DataType.Control;
+	const byte	TYPE_COMMAND			= (byte)DataType.Command;
+	const byte	TYPE_LEDMODECOLOR2		= (byte)DataType.LedModeColor2;
+	const byte	TYPE_STATE				= (byte)DataType.State;
+	const byte	TYPE_ATTITUDE			= (byte)DataType.Attitude;
+	const byte	TYPE_TRIMFLIGHT			= (byte)DataType.TrimFlight;
+	const byte	TYPE_IMURAWANDANGLE		= (byte)DataType.ImuRawAndAngle;
+	const byte	TYPE_PRESSURE			= (byte)DataType.Pressure;
+	const byte	TYPE_IMAGEFLOW			= (byte)DataType.ImageFlow;
+	const byte	TYPE_MOTOR				= (byte)DataType.Motor;
 	const byte	TYPE_RANGE				= 0x57;
 	const byte	TYPE_UPDATELOOKUPTARGET	= 0x90;
 	const byte	TYPE_UPDATEINFORMATION	= 0x91;
-	const byte	TYPE_LINKSTATE			= 0xE0;
-	const byte	TYPE_LINKEVENT			= 0xE1;
-	const byte	TYPE_LINKDISCOVERED		= 0xE4;
+	const byte	TYPE_LINKSTATE			= (byte)DataType.LinkState;
+	const byte	TYPE_LINKEVENT			= (byte)DataType.LinkEvent;
+	const byte	TYPE_LINKDISCOVERED		= (byte)DataType.LinkDiscoveredDevice;
 
 	// One drone found by the dongle's scan.
 	public class Device
@@ -84,8 +83,8 @@ public class RobotConnector : SerialConnector
 		}
 		LinkStateConnected = 0;
 		LinkStateDisconnect = 0;
-		Command(0xE0, 2);					// link broadcast mode: active
-		Command(0x90, TYPE_LINKSTATE);
+		Command(CommandType.LinkModeBroadcast, (int)ModeLinkBroadcast.Active);
+		Command(CommandType.Request, TYPE_LINKSTATE);
 	}
 
 	void Update()
@@ -97,7 +96,7 @@ public class RobotConnector : SerialConnector
 		Receive(2);
 
 		if (_bMiniGame)
-			Command(0x90, TYPE_ATTITUDE);
+			Command(CommandType.Request, TYPE_ATTITUDE);
 	}
 
 	void Send(byte p_Type, params byte[] p_Data)
@@ -105,9 +104,9 @@ public class RobotConnector : SerialConnector
 		Send(new byte[] { p_Type, (byte)p_Data.Length }, p_Data);
 	}
 
-	void Command(int p_nCommand, int p_nOption)
+	void Command(CommandType p_Command, int p_nOption)
 	{
-		Send(TYPE_COMMAND, (byte)p_nCommand, (byte)p_nOption);
+		Send(TYPE_COMMAND, (byte)p_Command, (byte)p_nOption);
 	}
 
 	static sbyte Stick(int p_nValue)
@@ -126,17 +125,17 @@ public class RobotConnector : SerialConnector
 			device.DeviceName = string.Empty;
 			device.DeviceNumber = 0xFF;
 		}
-		Command(0xE2, 0);
+		Command(CommandType.LinkDiscoverStart, 0);
 	}
 
 	public void BleConnect(int p_nIndex)
 	{
-		Command(0xE4, p_nIndex);
+		Command(CommandType.LinkConnect, p_nIndex);
 	}
 
 	public void BleDisconnect()
 	{
-		Command(0xE5, 0);
+		Command(CommandType.LinkDisconnect, 0);
 	}
 
 	public void SerialWriteBle(int p_nRoll, int p_nPitch, int p_nYaw, int p_nThrottle)
@@ -151,17 +150,17 @@ public class RobotConnector : SerialConnector
 
 	public void TakeOff()
 	{
-		Command(0x22, (int)FlightEvent.TakeOff);
+		Command(CommandType.FlightEvent, (int)FlightEvent.TakeOff);
 	}
 
 	public void Landing()
 	{
-		Command(0x22, (int)FlightEvent.Landing);
+		Command(CommandType.FlightEvent, (int)FlightEvent.Landing);
 	}
 
 	public void Stop()
 	{
-		Command(0x22, (int)FlightEvent.Stop);
+		Command(CommandType.FlightEvent, (int)FlightEvent.Stop);
 	}
 
 	// The link dropped: a take-off on its way is called off.
@@ -172,7 +171,7 @@ public class RobotConnector : SerialConnector
 
 	public void SetPetroneMode(int p_nMode)
 	{
-		Command(0x10, p_nMode);
+		Command(CommandType.ModePetrone, p_nMode);
 	}
 
 	public void SetTrim()
@@ -182,7 +181,7 @@ public class RobotConnector : SerialConnector
 
 	public void SetGyro()
 	{
-		Command(0x51, 0);
+		Command(CommandType.ClearGyroBiasAndTrim, 0);
 	}
 
 	public void SetLedAll(int p_nEyeMode, int p_nEyeR, int p_nEyeG, int p_nEyeB, int p_nEyeInterval, int p_nArmMode, int p_nArmR, int p_nArmG, int p_nArmB, int p_nArmInterval)
@@ -195,28 +194,28 @@ public class RobotConnector : SerialConnector
 	{
 		if (p_nRequest == 9)
 		{
-			Command(0x90, TYPE_STATE);
+			Command(CommandType.Request, TYPE_STATE);
 		}
 		else if (p_nRequest == 14)
 		{
-			Command(0x90, TYPE_TRIMFLIGHT);
+			Command(CommandType.Request, TYPE_TRIMFLIGHT);
 		}
 		else if (p_nRequest == 20)
 		{
 			byte[] sensors = { TYPE_IMURAWANDANGLE, TYPE_PRESSURE, TYPE_RANGE, TYPE_MOTOR };
 			_nSensor = (_nSensor + 1) % sensors.Length;
-			Command(0x90, sensors[_nSensor]);
+			Command(CommandType.Request, sensors[_nSensor]);
 		}
 	}
 
 	public void GetFlow()
 	{
-		Command(0x90, TYPE_IMAGEFLOW);
+		Command(CommandType.Request, TYPE_IMAGEFLOW);
 	}
 
 	public void GetImu()
 	{
-		Command(0x90, TYPE_IMURAWANDANGLE);
+		Command(CommandType.Request, TYPE_IMURAWANDANGLE);
 	}
 
 	// The mini games follow the drone's attitude, asked for every frame while they run.

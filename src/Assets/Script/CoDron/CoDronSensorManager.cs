@@ -446,7 +446,7 @@ public class CoDronSensorManager : MonoBehaviour
 			
 			_nTotalRangeBottom	= (int)Mathf.Round( (float)_nTotalRangeBottom/_nRangeBottom.Length );
 			_nRangeBottomCount	= _nRangeBottomCount + 1;
-			if( _nRangeBottomCount >= 40 )
+			if( _nRangeBottomCount >= _nRangeBottom.Length )
 				_nRangeBottomCount = 0;
 			
 			
@@ -504,7 +504,7 @@ public class CoDronSensorManager : MonoBehaviour
 			
 			_nTotalRangeBottom	= (int)Mathf.Round( (float)_nTotalRangeBottom/_nRangeBottom.Length );
 			_nRangeBottomCount	= _nRangeBottomCount + 1;
-			if( _nRangeBottomCount >= 40 )
+			if( _nRangeBottomCount >= _nRangeBottom.Length )
 				_nRangeBottomCount = 0;
 			
 			_lblBottom.text			= string.Format( "{0:f1}", _nTotalRangeBottom*0.1f ) + " Cm";
