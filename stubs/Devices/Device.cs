@@ -1,7 +1,7 @@
 // Stand-in for the devices the program talks to over serial ports (drones, the BLE link dongle, joystick controllers):
 // socat makes a pty pair, links the program's end at the given name (e.g. /dev/ttyUSB90, which the program's port
 // search lists) and a Device plays one device on the other end. Written from the program's callers and
-// ../shared/PROTOCOL.md, not from any maker's code.
+// the devices' protocol facts, not from any maker's code.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

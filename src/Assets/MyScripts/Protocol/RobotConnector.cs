@@ -2,11 +2,11 @@ using UnityEngine;
 
 // The link to a CoDrone (Petrone) through the BLE link dongle, and to a Drone Fighter, on a serial port.
 // CoDrone frame: 0A 55, dataType, length, payload, CRC16 (low byte first) over dataType, length and payload.
-// send(n) asks for telemetry by the program's own numbers, which PROTOCOL.md does not give; worked out from
-// main.ContinuousSend: 9 the state (battery, flight/drive mode), 20 the sensor panel's data in turn (IMU, pressure,
-// range, motors), 14 the flight trim, asked while the motors read zero: on the ground, where trims are changed.
+// send(n) asks for telemetry by the program's own numbers, as main.ContinuousSend uses them: 9 the state (battery,
+// flight/drive mode), 20 the sensor panel's data in turn (IMU, pressure, range, motors), 14 the flight trim,
+// asked while the motors read zero: on the ground, where trims are changed.
 // The firmware version is UpdateInformation's imageVersion: main version in its high byte, sub version in its low byte.
-// Drone Fighter: PROTOCOL.md has no packet for it; framed as the Petrone link frames it, worked out from the callers.
+// Drone Fighter: framed as the Petrone link frames it.
 // SerialWrite sends Control (0x10, 5 bytes): roll, pitch, yaw, throttle s8 (-100..100) and the event byte main passes.
 // The drone answers each with its state (0x31, 5 bytes): team (0 red, 1 blue), flight status (1 flying), energy
 // (0-6), battery (0-200), missiles (0-10). A first control packet with no sticks and no event is sent on connecting.

@@ -2,12 +2,12 @@ using UnityEngine;
 
 // A joystick controller on a serial port, read for the simulator.
 // CoDrone II controller (EController.CONTROLLER_CM, the second kind): Drone 4 frames from 0x20, Joystick (0x71) and
-// Button (0x70) as PROTOCOL.md gives them; a Ping to 0x20 starts its reports. L1 is FrontLeftTop. The two hold
-// counters are worked out from Each_SimDrone, PROTOCOL.md has no fact for them: _fRFCounter_TakeOff counts the
-// seconds FrontRightTop (R1) is held, _fRFCounter_PowerLanding the seconds FrontRightBottom (R2) is held.
-// Older CoDrone controller board (CONTROLLER_C2, the first kind) and RF module (RF_MODULE, the third): no published
-// format; worked out from Each_SimDrone and main.Update_ControllerUI as a Drone 4 frame from 0x20 of type 0x80,
-// 18 bytes: kind u8 (1 or 3), port C u8, then eight 10-bit ADC values u16 (sticks at 3-6, centred on 512).
+// Button (0x70); a Ping to 0x20 starts its reports. L1 is FrontLeftTop. Of the two hold counters Each_SimDrone
+// reads, _fRFCounter_TakeOff counts the seconds FrontRightTop (R1) is held, _fRFCounter_PowerLanding the seconds
+// FrontRightBottom (R2) is held.
+// Older CoDrone controller board (CONTROLLER_C2, the first kind) and RF module (RF_MODULE, the third), as
+// Each_SimDrone and main.Update_ControllerUI read them: a Drone 4 frame from 0x20 of type 0x80, 18 bytes:
+// kind u8 (1 or 3), port C u8, then eight 10-bit ADC values u16 (sticks at 3-6, centred on 512).
 // A button event (_nL1, _nTrim_*, _nHome, _nPower) holds the Buttons.Event that came in a frame for that frame.
 public class RobotConnectorBoard : SerialConnector
 {
