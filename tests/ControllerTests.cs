@@ -1,5 +1,4 @@
 using System.IO;
-using UnityEngine;
 using Xunit;
 
 // The simulator flown from joystick controllers, run from the start against the controller stand-ins.

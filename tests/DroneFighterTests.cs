@@ -1,6 +1,6 @@
 using Xunit;
 
-// The jobs on a Drone Fighter ("Rokit Drone"), run from the start against the device stand-in.
+// Flying a Drone Fighter ("Rokit Drone"), run from the start against the device stand-in.
 public class DroneFighterTests : DeviceTests<DroneFighter>
 {
 	public DroneFighterTests() : base(new DroneFighter())

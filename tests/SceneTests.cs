@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The jobs that need no drone, driven through the start's scene and commands.
+// What the program does without a drone, driven through the start's scene and commands.
 public class SceneTests
 {
 	readonly Scene _scene = Scene.Build();
@@ -153,7 +153,6 @@ public class SceneTests
 	[Fact]
 	public void Simulator_toggles_wind_view_and_RC_then_quits()
 	{
-		Each_SimDrone drone = _scene.Get<SimulationManager>()._Each_SimDrone1;
 		Run("click main.Start_Sim");
 		Run("frames 2");
 
