@@ -234,7 +234,7 @@ public class Each_SimDrone : MonoBehaviour
 		}
 		else     // CoDrone EDU
 		{
-			_bDroneStop = _RobotConnectorBoard._strPortC.Substring(7, 1) == "1" ? true : false;
+			_bDroneStop = _RobotConnectorBoard._strPortC.Substring(7, 1) == "1";
 
 			if (_bDroneStop == true && _bDroneStop != _bDroneStopChech)
 			{

@@ -8,6 +8,6 @@ public class MiniGameValue : MonoBehaviour {
     void Start()
     {
         miniGameValue = (EMiniGame)PlayerPrefs.GetInt("miniGameValue", (int)EMiniGame.BALL);
-        isMoving = PlayerPrefs.GetInt("isMoving", 0) == 1 ? true : false;
+        isMoving = PlayerPrefs.GetInt("isMoving", 0) == 1;
     }
 }
