@@ -86,9 +86,3 @@ public static class DeviceData
 		COUNT_ACCIDENT,
 	}
 }
-
-// The main menu; session is the page being shown.
-public class MainMenuUI : MonoBehaviour
-{
-	public int	session;
-}
