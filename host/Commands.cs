@@ -1,4 +1,4 @@
-// The start's typed commands: keys, button clicks, picks and entries, contacts, frames; each answered with the labels it changed.
+// The host's typed commands: keys, button clicks, picks and entries, contacts, frames; each answered with the labels it changed.
 using System;
 using System.Collections;
 using System.Collections.Generic;

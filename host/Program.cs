@@ -1,4 +1,4 @@
-// The start: builds the scene, then runs the typed commands from standard input, or from the file named on the command line.
+// The host: builds the scene, then runs the typed commands from standard input, or from the file named on the command line.
 using System;
 using System.IO;
 

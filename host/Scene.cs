@@ -1,4 +1,4 @@
-// The start's scene: what Unity's scene file would hold, built in code with the program's own classes.
+// The host's scene: what Unity's scene file would hold, built in code with the program's own classes.
 using System;
 using System.Collections.Generic;
 using System.Linq;

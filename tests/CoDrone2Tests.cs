@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Flying a CoDrone II, run from the start against the device stand-in on /dev/ttyUSB90.
+// Flying a CoDrone II, run through the host against the device stand-in on /dev/ttyUSB90.
 public class CoDrone2Tests : DeviceTests<CoDrone2>
 {
 	public CoDrone2Tests() : base(new CoDrone2())

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Flying a CoDrone through its BLE link dongle, run from the start against the device stand-in.
+// Flying a CoDrone through its BLE link dongle, run through the host against the device stand-in.
 public class CoDroneTests : DeviceTests<CoDrone>
 {
 	public CoDroneTests() : base(new CoDrone())

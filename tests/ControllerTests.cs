@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-// The simulator flown from joystick controllers, run from the start against the controller stand-ins.
+// The simulator flown from joystick controllers, run through the host against the controller stand-ins.
 public class ControllerTests : DeviceTests<Controller>
 {
 	// The connection screen searches its ports at the start and takes no connection for a moment after.

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 
-// The start's scene with a device stand-in on /dev/ttyUSB90, for the tests on a drone or controller.
+// The host's scene with a device stand-in on /dev/ttyUSB90, for the tests on a drone or controller.
 public abstract class DeviceTests<T> : IDisposable where T : Device
 {
 	protected readonly Scene	_scene	= Scene.Build();

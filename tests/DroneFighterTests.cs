@@ -1,6 +1,6 @@
 using Xunit;
 
-// Flying a Drone Fighter ("Rokit Drone"), run from the start against the device stand-in.
+// Flying a Drone Fighter ("Rokit Drone"), run through the host against the device stand-in.
 public class DroneFighterTests : DeviceTests<DroneFighter>
 {
 	public DroneFighterTests() : base(new DroneFighter())

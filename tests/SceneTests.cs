@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// What the program does without a drone, driven through the start's scene and commands.
+// What the program does without a drone, driven through the host's scene and commands.
 public class SceneTests
 {
 	readonly Scene _scene = Scene.Build();

@@ -1,4 +1,4 @@
-// Stand-in for the NGUI widget library (outside code no registry serves): the widgets keep their state; nothing draws.
+// Stand-in for the NGUI widget library: the widgets keep their state; nothing draws.
 using System.Collections.Generic;
 using UnityEngine;
 

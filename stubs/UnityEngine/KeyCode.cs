@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (host program, not rebuilt): the key codes the scripts read.
+// Stand-in for the Unity engine (the host program): the key codes the scripts read.
 namespace UnityEngine
 {
 	public enum KeyCode

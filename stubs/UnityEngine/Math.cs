@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (host program, not rebuilt): vectors, rotations, colours and the math helpers the scripts call.
+// Stand-in for the Unity engine (the host program): vectors, rotations, colours and the math helpers the scripts call.
 using System;
 
 namespace UnityEngine

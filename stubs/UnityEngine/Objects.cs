@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (host program, not rebuilt): objects, components, transforms and behaviours.
+// Stand-in for the Unity engine (the host program): objects, components, transforms and behaviours.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (host program, not rebuilt): a rigid body that integrates forces, torques (by its inertia) and drag; contacts come from the host.
+// Stand-in for the Unity engine (the host program): a rigid body that integrates forces, torques (by its inertia) and drag; contacts come from the host.
 namespace UnityEngine
 {
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (host program, not rebuilt): rendering and audio are placeholders that keep their properties.
+// Stand-in for the Unity engine (the host program): rendering and audio are placeholders that keep their properties.
 namespace UnityEngine
 {
 	public class Sprite : Object { }

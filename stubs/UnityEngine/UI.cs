@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (host program, not rebuilt): the UnityEngine.UI widgets the scripts use keep their state; nothing draws.
+// Stand-in for the Unity engine (the host program): the UnityEngine.UI widgets the scripts use keep their state; nothing draws.
 namespace UnityEngine.UI
 {
 	public class Image : Behaviour
