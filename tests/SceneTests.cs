@@ -67,6 +67,32 @@ public class SceneTests
 	}
 
 	[Fact]
+	public void Simulator_drone_lands_and_does_not_stop_when_it_has_hit_the_walls_too_often()
+	{
+		Each_SimDrone drone = _scene.Get<SimulationManager>()._Each_SimDrone1;
+		Run("click main.Start_Sim");
+		Run("tap LeftShift");
+		Run("frames 120");
+		Run("set SimulationManager._Each_SimDrone1._nDamage 11");
+		Run("frames 5");
+
+		Assert.Equal(EDroneState.LANDING, drone._eDroneState);
+	}
+
+	[Fact]
+	public void Simulator_drag_level_gives_one_drag_whichever_button_reached_it()
+	{
+		Rigidbody drone = _scene.Get<SimulationManager>()._Each_SimDrone1._rbDrone;
+		Run("click main.Start_Sim");
+		Run("click SimulationManager.Drag_Plus");
+		float up = drone.drag;
+		Run("click SimulationManager.Drag_Plus");
+		Run("click SimulationManager.Drag_Minus");
+
+		Assert.Equal(up, drone.drag);
+	}
+
+	[Fact]
 	public void Simulator_arrows_move_the_drone_alike_in_RC_and_absolute_mode_and_D_turns_it()
 	{
 		Transform drone = _scene.Get<SimulationManager>()._Each_SimDrone1.transform;

@@ -1192,7 +1192,7 @@ public class Each_SimDrone : MonoBehaviour
 			_fDamegeTime = 0;
 		}
 
-		if (_nDamage > 10)
+		if (_nDamage > 10 && _eDroneState == EDroneState.FLY)
 		{
 			Start_Landing();
 		}

@@ -482,17 +482,17 @@ public class SimulationManager : MonoBehaviour {
 			_nDrag = _nDrag + 1;
 		}
 
-		_Each_SimDrone1._rbDrone.drag = (10 - _nDrag) * 2;
-		_Each_SimDrone1._rbDrone.angularDrag = (10 - _nDrag) * 2;
+		_Each_SimDrone1._rbDrone.drag = (10 - _nDrag) * 2 + 2f;
+		_Each_SimDrone1._rbDrone.angularDrag = (10 - _nDrag) * 2 + 2f;
 
-		_Each_SimDrone2._rbDrone.drag = (10 - _nDrag) * 2;
-		_Each_SimDrone2._rbDrone.angularDrag = (10 - _nDrag) * 2;
+		_Each_SimDrone2._rbDrone.drag = (10 - _nDrag) * 2 + 2f;
+		_Each_SimDrone2._rbDrone.angularDrag = (10 - _nDrag) * 2 + 2f;
 
-		_Each_SimDrone3._rbDrone.drag = (10 - _nDrag) * 2;
-		_Each_SimDrone3._rbDrone.angularDrag = (10 - _nDrag) * 2;
+		_Each_SimDrone3._rbDrone.drag = (10 - _nDrag) * 2 + 2f;
+		_Each_SimDrone3._rbDrone.angularDrag = (10 - _nDrag) * 2 + 2f;
 
-		_Each_SimDrone4._rbDrone.drag = (10 - _nDrag) * 2;
-		_Each_SimDrone4._rbDrone.angularDrag = (10 - _nDrag) * 2;
+		_Each_SimDrone4._rbDrone.drag = (10 - _nDrag) * 2 + 2f;
+		_Each_SimDrone4._rbDrone.angularDrag = (10 - _nDrag) * 2 + 2f;
 
 		_lblDrag.text = _nDrag.ToString();
 	}
