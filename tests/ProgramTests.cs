@@ -64,6 +64,11 @@ public class ProgramTests
 		Run("frames 60");
 		Assert.False(_scene.Main._bIsW);
 		Assert.False(_program._bIsProgramPlay);
+
+		Run("click ProgramManager.ProgramPlayToggle");
+		Run("frames 5");
+		Run("click ProgramManager.ProgramPlayToggle");
+		Assert.False(_program._goCellStart.activeSelf);
 	}
 
 	[Fact]

@@ -383,6 +383,7 @@ public class ProgramManager : MonoBehaviour {
 		_trCellGrid.localPosition = new Vector3(_trCellGrid.localPosition.x, 117, 0);
 
 		_goPlayMark.SetActive(false);		
+		_goCellStart.SetActive(false);
 		
 		
 	}
