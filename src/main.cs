@@ -737,7 +737,7 @@ public class main : MonoBehaviour
     void BatteryBarEffect()
     {
         _GameManager._UISprBatteryEF.alpha = _GameManager._UISprBatteryEF.alpha - 0.2f;
-        _UISprBatteryEFCoD.alpha = _GameManager._UISprBatteryEF.alpha - 0.2f;
+        _UISprBatteryEFCoD.alpha = _GameManager._UISprBatteryEF.alpha;
 
         _GroupControlManager._UISprBatteryTwinEF[0].alpha = _GameManager._UISprBatteryEF.alpha;
         _GroupControlManager._UISprBatteryTwinEF[1].alpha = _GameManager._UISprBatteryEF.alpha;

@@ -37,6 +37,7 @@ public class DroneFighterTests : DeviceTests<DroneFighter>
 
 		Assert.Equal(new byte[] { 0xD1, 0xD0, 0xE1, 0xE0, 0xB1, 0xA1, 0xA1 }, _device.EventsSeen());
 		Assert.False(_device.Flying);
+		Assert.Equal(_scene.Get<GameManager>()._UISprBatteryEF.alpha, _scene.Main._UISprBatteryEFCoD.alpha);
 	}
 
 	[Fact]
