@@ -201,6 +201,7 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) { PlayerLoop.Invoke(this, methodName, time); }
 		public void CancelInvoke() { PlayerLoop.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { PlayerLoop.CancelInvoke(this, methodName); }
+		public bool IsInvoking(string methodName) { return PlayerLoop.IsInvoking(this, methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine); }
 	}
 

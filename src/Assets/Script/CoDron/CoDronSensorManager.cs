@@ -511,7 +511,6 @@ public class CoDronSensorManager : MonoBehaviour
 			
 		}
 		_nChangeCheckCount = 0;
-		_bIsBottomSensor = true;
 		for( int i = 0 ; i < 39 ; i++ )
 		{
 			if( _nRangeBottom[i] == _nRangeBottom[i+1] )
@@ -519,9 +518,15 @@ public class CoDronSensorManager : MonoBehaviour
 		}
 		
 		if( _nChangeCheckCount == 39 )
-			Invoke( "NoBottomSensor", 2 );
+		{
+			if( !IsInvoking( "NoBottomSensor" ) )
+				Invoke( "NoBottomSensor", 2 );
+		}
 		else
+		{
 			CancelInvoke( "NoBottomSensor" );
+			_bIsBottomSensor = true;
+		}
 	}
 	
 	public void NoBottomSensor()
