@@ -84,8 +84,10 @@ public class Commands
 		int dot = path.LastIndexOf('.');
 		object target = Resolve(path.Substring(0, dot));
 		string name = path.Substring(dot + 1);
-		FieldInfo field = target.GetType().GetField(name);
-		PropertyInfo property = target.GetType().GetProperty(name);
+		FieldInfo field = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		PropertyInfo property = field == null ? target.GetType().GetProperty(name) : null;
+		if (field == null && property == null)
+			throw new MissingMemberException(target.GetType().Name, name);
 		Type type = field != null ? field.FieldType : property.PropertyType;
 		object converted = type.IsEnum ? Enum.Parse(type, value, true) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 		if (field != null)

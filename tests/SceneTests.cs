@@ -30,6 +30,12 @@ public class SceneTests
 	}
 
 	[Fact]
+	public void Set_names_a_member_the_part_does_not_have()
+	{
+		Assert.Contains("set main._lblNone 1: MissingMemberException", Run("set main._lblNone 1"));
+	}
+
+	[Fact]
 	public void Simulator_panels_slide_in_when_it_starts()
 	{
 		Run("click main.Start_Sim");
