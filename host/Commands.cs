@@ -84,10 +84,8 @@ public class Commands
 		int dot = path.LastIndexOf('.');
 		object target = Resolve(path.Substring(0, dot));
 		string name = path.Substring(dot + 1);
-		FieldInfo field = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		PropertyInfo property = field == null ? target.GetType().GetProperty(name) : null;
-		if (field == null && property == null)
-			throw new MissingMemberException(target.GetType().Name, name);
+		PropertyInfo property;
+		FieldInfo field = Member(target.GetType(), name, out property);
 		Type type = field != null ? field.FieldType : property.PropertyType;
 		object converted = type.IsEnum ? Enum.Parse(type, value, true) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 		if (field != null)
@@ -121,16 +119,23 @@ public class Commands
 				current = _scene.Parts[current.GetType().Name][part];
 				continue;
 			}
-			Type type = current.GetType();
-			FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			PropertyInfo property = field == null ? type.GetProperty(name) : null;
-			if (field == null && property == null)
-				throw new MissingMemberException(type.Name, name);
+			PropertyInfo property;
+			FieldInfo field = Member(current.GetType(), name, out property);
 			current = field != null ? field.GetValue(current) : property.GetValue(current, null);
 			if (index >= 0)
 				current = ((IList)current)[index];
 		}
 		return current;
+	}
+
+	// A field of the type, public or not, or else its public property; one of them must be there.
+	static FieldInfo Member(Type type, string name, out PropertyInfo property)
+	{
+		FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		property = field == null ? type.GetProperty(name) : null;
+		if (field == null && property == null)
+			throw new MissingMemberException(type.Name, name);
+		return field;
 	}
 
 	static string Index(string part, out int index)
